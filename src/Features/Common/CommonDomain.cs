@@ -1,0 +1,13 @@
+using FacturacionApi.Features.Users;
+using FacturacionApi.Models.Entities.Expense;
+using FacturacionApi.Utils;
+using System.Security.Claims;
+using System.Security.Principal;
+
+namespace FacturacionApi.Features.Common
+{
+    public class CommonDomain
+    {
+
+    }
+}

@@ -1,0 +1,10 @@
+using FacturacionApi.Features.Common;
+
+namespace FacturacionApi.Features.Common
+{
+    public class Response
+    {
+        public string Message { get; set; }
+        public object Data { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace FacturacionApi.Features.Common
+{
+    public class TimeZone
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using FacturacionApi.Features.Common;
+namespace FacturacionApi.Features.Common
+{
+    public class UserRoles
+    {
+        public string RoleName { get; set; }
+    }
+}

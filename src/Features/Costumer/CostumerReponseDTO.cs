@@ -1,0 +1,7 @@
+namespace FacturacionApi.Features.Costumer
+{
+    public class CostumerReponseDTO
+    {
+        public int CostumerId { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace FacturacionApi.Features.Product.Models;
+
+public class AudioModel
+{
+    public Stream AudioStream { get; set; }
+}

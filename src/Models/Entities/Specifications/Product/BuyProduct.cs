@@ -1,0 +1,9 @@
+namespace FacturacionApi.Models.Entities.Specifications.Product
+{
+    public class BuyProduct
+    {
+        public BuyProduct()
+        {
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using chat.Models;
+using chat.Strategis;
+
+namespace chat.Services
+{
+    public class ChatBotServices : IChatBotService
+    {
+        public ChatBotServices()
+        {
+        }
+
+        /// <summary>
+        /// A request without queryResult or intent throws NullReferenceException here.
+        /// </summary>
+        public async void Execute(DialogFlowRequest request)
+        {
+
+            var name = request.queryResult.intent.displayName;
+        }
+    }
+}
