@@ -6,8 +6,6 @@ using FacturacionApi.Features.Common;
 using FacturacionApi.Features.Mail;
 using FacturacionApi.Models.Entities.Auth;
 using FacturacionApi.Models.Entities.Location;
-using FacturacionApi.Models.Entities.SalesInvoice;
-using FacturacionApi.Models.Entities.Specifications.Location;
 using FacturacionApi.Models.Entities.Specifications.Users;
 using FacturacionApi.Models.Entities.Users;
 using FacturacionApi.Models.Repositories.UnitOfWork;

@@ -1,5 +1,3 @@
-using FacturacionApi.Features.Users;
-using FacturacionApi.Models.Entities.Expense;
 using FacturacionApi.Utils;
 using System.Security.Claims;
 using System.Security.Principal;

@@ -1,5 +1,4 @@
 using FacturacionApi.Features.Auth.TokenService;
-using FacturacionApi.Features.Users;
 using FacturacionApi.Models.Entities.Users;
 using System.Security.Claims;
 using System.Security.Principal;

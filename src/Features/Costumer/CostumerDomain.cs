@@ -1,4 +1,3 @@
-using FacturacionApi.Models.Entities.Specifications.Common;
 using FacturacionApi.Models.Entities.Users;
 using FacturacionApi.Features.Costumer;
 using FacturacionApi.Features.Common;

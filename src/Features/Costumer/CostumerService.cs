@@ -1,10 +1,6 @@
 using FacturacionApi.Features.Auth.TokenService;
 using FacturacionApi.Features.Common;
-using FacturacionApi.Features.Location;
-using FacturacionApi.Features.Products;
-using FacturacionApi.Models.Entities.Specifications.Common;
 using FacturacionApi.Models.Entities.Specifications.Costumer;
-using FacturacionApi.Models.Entities.Specifications.Products;
 using FacturacionApi.Models.Entities.Users;
 using FacturacionApi.Models.Repositories.UnitOfWork;
 using FacturacionApi.Utils;

@@ -1,7 +1,5 @@
-using FacturacionApi.Features.Auth.AuthService;
 using FacturacionApi.Features.Auth.TokenService;
 using FacturacionApi.Features.Common;
-using FacturacionApi.Features.Location;
 using FacturacionApi.Models.Entities.Specifications.Dashboard;
 using FacturacionApi.Models.Entities.Users;
 using FacturacionApi.Models.Repositories.UnitOfWork;

@@ -8,7 +8,6 @@ using FacturacionApi.Models.Entities.Invoices;
 using FacturacionApi.Models.Entities.Location;
 using FacturacionApi.Models.Entities.ProductsModel;
 using FacturacionApi.Models.Entities.Specifications.Enterprise;
-using FacturacionApi.Models.Entities.Specifications.Location;
 using FacturacionApi.Models.Entities.Specifications.Users;
 using FacturacionApi.Models.Entities.Users;
 using FacturacionApi.Models.Repositories.UnitOfWork;

@@ -12,7 +12,6 @@ namespace FacturacionApi.Features.EnterpriseConfiguration
         Task<Response> AddPayEnterprise(PayTypeEnterpriseRequest request);
         Task<Response> GetEnterprise(string userId);
         Task<Response> GetEnterprisePayTypes(string userId);
-        Task<Response> GetEnterprisePays(string userId);
         Task<Response> GetPayTypesByEnterpriseReport(string userId);
         Task<Response> GetPayTypesGenericValues(string userId);
         /// <summary>

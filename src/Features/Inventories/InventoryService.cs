@@ -1,14 +1,11 @@
-using AutoMapper;
 using FacturacionApi.Features.Common;
 using FacturacionApi.Features.Logger;
 using FacturacionApi.Models.Entities;
 using FacturacionApi.Models.Entities.Inventories;
 using FacturacionApi.Models.Entities.Location;
-using FacturacionApi.Models.Entities.Product;
 using FacturacionApi.Models.Entities.Specifications.Inventory;
 using FacturacionApi.Models.Entities.Specifications.Product;
 using FacturacionApi.Models.Repositories.UnitOfWork;
-using FacturacionApi.Models.TransferObject;
 using System.Linq;
 using System.Security.Principal;
 

@@ -3,7 +3,6 @@ using FacturacionApi.Features.Invoices;
 using FacturacionApi.Features.Invoices.DTOS;
 using FacturacionApi.Models.Entities.Invoices;
 using FacturacionApi.Models.Entities.Location;
-using FacturacionApi.Models.Entities.Products;
 using FacturacionApi.Models.Entities.Users;
 
 namespace FacturacionApi.Features.Invoice
@@ -291,7 +290,7 @@ namespace FacturacionApi.Features.Invoice
 
         }
 
-        public Response VerifyDiscount(Discount discount, Product product, ProductRequestDTO item)
+        public Response VerifyDiscount(Discount discount, Models.Entities.Products product, ProductRequestDTO item)
         {
             if (discount == null)
             {

@@ -1,5 +1,4 @@
 using FacturacionApi.Features.Common;
-using FacturacionApi.Features.Common.Helpers;
 using FacturacionApi.Features.EnterpriseConfiguration.Helpers;
 using FacturacionApi.Features.Invoices.DTOS;
 using FacturacionApi.Models.Entities.Invoices;
@@ -8,20 +7,16 @@ using FacturacionApi.Models.Repositories.UnitOfWork;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
 using System;
+using Invoice = FacturacionApi.Models.Entities.Invoices.Invoice;
 
 namespace FacturacionApi.Features.Invoices
 {
     public interface IInvoicesServices
     {
         Task<Response> AddInvoices(InvoiceRequest request);
-        /// <summary>
-        /// Returns entities directly, not wrapped in a Response.
-        /// </summary>
-        Task<IReadOnlyList<Invoice>> GetInvoiceByEnterpriseId(int id);
-        Task<Invoice> GetInvoiceById(int id);
         Task<Response> GetInvoiceListByUser(string userId);
         /// <summary>
-        /// Same name as the id lookup above. The flags also choose whether the invoice is printed
+        /// The flags choose whether the invoice is printed
         /// and mailed.
         /// </summary>
         Task<Response> GetInvoiceById(string userId, int invoiceId, bool printInvoice, bool sendMail);

@@ -7,7 +7,7 @@ using FacturacionApi.Models.Entities.Users;
 using FacturacionApi.Features.Common;
 using ISVNames = FacturacionApi.Features.Common.ISVNames;
 using Roles = FacturacionApi.Features.Common.Roles;
-using Messages = FacturacionApi.Features.Common.Messages;
+using FacturacionApi.Utils;
 using Costumers = FacturacionApi.Models.Entities.Users.Costumers;
 using FacturacionApi.Features.EnterpriseConfiguration.Helpers;
 using FacturacionApi.Models.Entities.Inventories;
@@ -21,10 +21,10 @@ using FacturacionApi.Models.Entities.Location;
 using FacturacionApi.Models.Entities.Specifications.Enterprise;
 using FacturacionApi.Models.Entities.Specifications.Invoices;
 using FacturacionApi.Models.Entities.Specifications.Discounts;
+using GetDiscountByProductId = FacturacionApi.Models.Entities.Specifications.Discounts.GetDiscountByProductId;
 using Logger = FacturacionApi.Features.Logger;
 using FacturacionApi.Features.Invoices.DTOS;
 using FacturacionApi.Models.Entities;
-using FacturacionApi.Models.Entities.Specifications.Products;
 using FacturacionApi.Models.Entities.Specifications.Users;
 using System.Text;
 
@@ -104,7 +104,7 @@ public class InvoicesServices : IInvoicesServices
         // * Buscar si hay un RTN en la base de datos
         int idCostomerToUse = 0;
         if (request.costumerRTN == 0) //* * Si no envio el rtn del cliente se envia el cliente default
-            idCostomerToUse = Configuration.DefaultCostumerRtn;
+            idCostomerToUse = Common.Configuration.DefaultCostumerRtn;
         else
             idCostomerToUse = request.costumerRTN;
 
@@ -220,10 +220,10 @@ public class InvoicesServices : IInvoicesServices
              productName: product.Name,
              quantity: item.quantity,
              price: productPriceWithDiscount,
-             taxTypesId: product.TaxTypesId,
-             invoiceTax: IsvType.Rate,
+             taxType: product.TaxTypesId,
+             taxRate: IsvType.Rate,
              costPrice: product.PurcharsePrice,
-             discountTotalPerProduct: totalDiscount);
+             discount: totalDiscount);
 
             // * Si el local cuenta con Inventario disminuimos del inventario
             if (wareHouse.HasInventoryActive && !product.IsAService)
@@ -256,16 +256,16 @@ public class InvoicesServices : IInvoicesServices
         TimeZoneInfo localZone = TimeZoneInfo.FindSystemTimeZoneById("Central America Standard Time");
 
         Invoice invoice = new Invoice(
-            actualCorrelative: correlative.ActualCorrelative + 1,
-            invoiceCorrelativeId: correlative.Id,
-            sarCorrelativePrefix: sarCorrelativePrefix,
+            correlative: correlative.ActualCorrelative + 1,
+            correlativeId: correlative.Id,
+            sarNumber: sarCorrelativePrefix,
             costumerId: costumer.Id, name: InvoiceName,
-            invoiceLines: invoiceLines, warehouseId: user.WareHouseId,
-            totalDiscount: totalInvoiceDiscount,
-            invoiceTermOfPay: PayMethod, observations: request.observations,
-            datetime: localZone,
-            InvoiceDate: request.InvoiceDate,
-            userid: user.UserId,
+            invoiceLines: invoiceLines, wareHouseId: user.WareHouseId,
+            discount: totalInvoiceDiscount,
+            PayMetodh: PayMethod, observations: request.observations,
+            tzi: localZone,
+            invoiceDate: request.InvoiceDate,
+            userId: user.UserId,
             isSarLegalCorrelative: correlative.isSarLegalCorrelative);
 
         _unitOfWork.Repository<Invoice>().AddEntity(invoice);
@@ -285,11 +285,11 @@ public class InvoicesServices : IInvoicesServices
 
                 InventoryTransaccionDTO newInvoice = new InventoryTransaccionDTO(
                     productId: item.id,
-                    purcharePrice: item.purcharsePrice,
+                    price: item.purcharsePrice,
                     type: InventaryTypes.DebitType,
                     debit: 0,
                     credit: item.quantity,
-                    kind: InventoryTransaccions.Sale,
+                    name: InventoryTransaccions.Sale,
                     description: description
                 );
 
@@ -307,11 +307,11 @@ public class InvoicesServices : IInvoicesServices
             PayTypeEnterprise? PayType = payTypeList.FirstOrDefault(x => x.Id == item.id);
             if (PayType != null)
             {
-                PayInvoiceDetail payDetailInvoice = new PayInvoiceDetail(payedTo: item,
-                invoiceName: invoice.Name,
-                invoiceId: invoice.Id, payName: PayType.Name,
+                PayInvoiceDetail payDetailInvoice = new PayInvoiceDetail(payDetail: item,
+                name: invoice.Name,
+                invoiceId: invoice.Id, payMethod: PayType.Name,
                 userId: user.UserId,
-                description: "Nueva Venta",
+                notes: "Nueva Venta",
                 wareHouseId: wareHouse.Id);
 
                 _unitOfWork.Repository<PayInvoiceDetail>().AddEntity(payDetailInvoice);
@@ -821,9 +821,9 @@ public class InvoicesServices : IInvoicesServices
 
         // * Obtenemos las Facturas creadas del local
         var InvoicesByWarehouse = new GetInvoicesByWareHouseAdmin(
-            warehouseId: userPermision.WareHouseId,
-            initialDate: actualDate.Date.AddDays(-180), // * Se añade un rango de facturas que corresponden a la mitad de un año
-            finalDate: actualDate.Date.AddDays(180));
+            wareHouseId: userPermision.WareHouseId,
+            initial: actualDate.Date.AddDays(-180), // * Se añade un rango de facturas que corresponden a la mitad de un año
+            final: actualDate.Date.AddDays(180));
 
         IReadOnlyList<Invoice> invoicesResult = await _unitOfWork.Repository<Invoice>()
         .GetAllWithSpec(InvoicesByWarehouse);
@@ -883,7 +883,7 @@ public class InvoicesServices : IInvoicesServices
                 }
 
                 // ! Se envia la respuesta a la lista
-                list.Add(new InvoiceListResponseDTO(item, payInvoiceDetail.ToList(), payEnterpriseTypes: payInformation, CreatedBy: createdBy));
+                list.Add(new InvoiceListResponseDTO(item, payInvoiceDetail.ToList(), list: payInformation, createdBy: createdBy));
             }
         }
 
@@ -1037,11 +1037,11 @@ public class InvoicesServices : IInvoicesServices
 
                     InventoryTransaccionDTO newInvoice = new InventoryTransaccionDTO(
                         productId: item.ProductId,
-                        purcharePrice: item.CostPrice,
+                        price: item.CostPrice,
                         type: InventaryTypes.CreditType,
                         debit: item.Quantity,
                         credit: 0,
-                        kind: InventoryTransaccions.InvoiceRevert,
+                        name: InventoryTransaccions.InvoiceRevert,
                         description: description
                     );
 
@@ -1252,9 +1252,9 @@ public class InvoicesServices : IInvoicesServices
         List<PayReportDTO> report = new List<PayReportDTO>();
 
         GetPayByUserWareHouse payedByUserSpec = new GetPayByUserWareHouse
-        (initialDate: initial.Date, finalDate: final,
+        (initial: initial.Date, final: final,
 
-         warehouseid: wareHouse, userId: userReport.UserId);
+         wareHouse: wareHouse, userId: userReport.UserId);
 
         IReadOnlyList<PayInvoiceDetail> invoicePayDetail = await _unitOfWork.Repository<PayInvoiceDetail>()
                                                            .GetAllWithSpec(payedByUserSpec);
@@ -1334,8 +1334,8 @@ public class InvoicesServices : IInvoicesServices
         {
             // * Obtenemos las Facturas creadas del local segun el rango de fecha
             var InvoicesByWarehouse = new GetInvoicesByDate(
-                initialDate: initial,
-                finalDate: final);
+                initial: initial,
+                final: final);
 
             IReadOnlyList<Invoice> invoicesResult = await _unitOfWork.Repository<Invoice>()
             .GetAllWithSpec(InvoicesByWarehouse);
@@ -1345,9 +1345,9 @@ public class InvoicesServices : IInvoicesServices
         else
         {
             var InvoiceByWarehouseAndUser = new GetInvoicesByWareHouse(
-            warehouseid: warehouseId,
-            initialDate: initial,
-            finalDate: final,
+            wareHouseId: warehouseId,
+            initial: initial,
+            final: final,
             userId: userId);
 
             IReadOnlyList<Invoice> invoicesResult = await _unitOfWork.Repository<Invoice>()
@@ -1377,7 +1377,7 @@ public class InvoicesServices : IInvoicesServices
 
             // ! Se envia la respuesta a la lista
             InvoiceListResponseDTO newInvoice = new InvoiceListResponseDTO(item,
-            payInvoiceDetail.ToList(), payEnterpriseTypes: payEnterprise, CreatedBy: CreatedBy);
+            payInvoiceDetail.ToList(), list: payEnterprise, createdBy: CreatedBy);
 
             list.Add(newInvoice);
         }
@@ -1607,9 +1607,9 @@ public class InvoicesServices : IInvoicesServices
         foreach (PayTypeResponse pay in payListToUpdate)
         {
             var invoicePayAdd = new PayInvoiceDetail(invoiceId: invoice.Id,
-            payTypeEnterpriseId: pay.id, invoiceName: invoice.Name, payName: pay.name,
+            payEnterpriseId: pay.id, name: invoice.Name, payMethod: pay.name,
             total: pay.total, userId: userPermisionDetail.UserId,
-            description: request.description, wareHouse: userPermisionDetail.WareHouseId);
+            notes: request.description, warehouseId: userPermisionDetail.WareHouseId);
 
             _unitOfWork.Repository<PayInvoiceDetail>().AddEntity(invoicePayAdd);
         }

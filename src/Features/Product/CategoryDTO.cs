@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using FacturacionApi.Models.Entities.ProductAll;
 namespace FacturacionApi.Features.Product
 {
     /// <summary>

@@ -1,5 +1,4 @@
 using FacturacionApi.Features.Common;
-using FacturacionApi.Models.Entities.Products;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 

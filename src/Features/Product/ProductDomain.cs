@@ -2,7 +2,6 @@ using FacturacionApi.Features.Common;
 using FacturacionApi.Features.Inventories;
 using FacturacionApi.Models.Entities;
 using FacturacionApi.Models.Entities.Users;
-using FacturacionApi.Models.Entities.Warehouses;
 
 namespace FacturacionApi.Features.Product;
 

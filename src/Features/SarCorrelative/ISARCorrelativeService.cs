@@ -1,5 +1,4 @@
 using FacturacionApi.Features.Common;
-using FacturacionApi.Features.Common.Helpers;
 using FacturacionApi.Features.EnterpriseConfiguration.Helpers;
 using FacturacionApi.Models.Entities.Location;
 using FacturacionApi.Models.Entities.Users;

@@ -2,7 +2,6 @@ using FacturacionApi.Features.Common;
 using FacturacionApi.Models.Entities.Invoices;
 using FacturacionApi.Models.Entities.Users;
 using FacturacionApi.Models.Repositories.UnitOfWork;
-using FacturacionApi.Models.Repositories.Users;
 
 namespace FacturacionApi.Features.SarCorrelative
 {

@@ -109,7 +109,7 @@ namespace FacturacionApi.Features.Supplier
 
             var supplierList = await getSuppliersList(userPermisionDetail.EnterpriseId);
             var dropDownDatas = new List<DropDownData>();
-            dropDownDatas.Add(new DropDownData() { value = Convert.ToString(Configuration.DefaultSupplierId), viewValue = "Default Proveedor - 0" });
+            dropDownDatas.Add(new DropDownData() { value = Convert.ToString(Common.Configuration.DefaultSupplierId), viewValue = "Default Proveedor - 0" });
             if (supplierList.Any())
             {
                 foreach (var supplier in supplierList)

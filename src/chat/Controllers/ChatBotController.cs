@@ -1,4 +1,3 @@
-using chat.DTOs;
 using chat.Models;
 using chat.Services;
 using Microsoft.AspNetCore.Mvc;

@@ -1,4 +1,3 @@
-using chat.DTOs;
 using chat.Features;
 using chat.Strategis;
 using Microsoft.AspNetCore.Mvc;

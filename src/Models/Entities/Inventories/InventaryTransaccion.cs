@@ -1,5 +1,4 @@
 using chat.Models.Entities;
-using FacturacionApi.Models.Entities.Products;
 using System;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Text.Json.Serialization;
@@ -38,7 +37,7 @@ namespace FacturacionApi.Models.Entities.Inventories
             }
         }
         public int ProductId { get; set; }
-        public Models.Entities.Products.Products Product { get; set; }
+        public Models.Entities.Products Product { get; set; }
         public decimal Price { get; set; }
         public int Credit { get; set; }
         public int Debit { get; set; }

@@ -37,7 +37,7 @@ namespace FacturacionApi.Models.Entities.Invoices
         public int WareHouseId { get; set; }        
         public WareHouse WareHouse { get; set; }        
         public int ProductId { get; set; }       
-        public Models.Entities.Products.Products Product { get; set; }
+        public Models.Entities.Products Product { get; set; }
         public DateTime InitialDate { get; set; }
         public DateTime FinalDate { get; set; }
         public int MaxQuantities { get; set; }

@@ -16,7 +16,7 @@ namespace FacturacionApi.Models.Entities.Invoices
         /// <summary>
         /// Stores the money amount of a percentage discount for one product purchase.
         /// </summary>
-        public DiscountDetail(Discount discount, Models.Entities.Products.Products product, ProductRequestDTO item) { 
+        public DiscountDetail(Discount discount, Models.Entities.Products product, ProductRequestDTO item) { 
             // Example: price 50, quantity 3, discount 10 gives 50*3*10/100 = 15.
             decimal total = (decimal)((product.Price * item.quantity * discount.DiscountAssigned)/100);
             Name = discount.Name;
@@ -34,7 +34,7 @@ namespace FacturacionApi.Models.Entities.Invoices
         public int InvoiceId { get; set; }
         public Invoice Invoice { get; set; }
         public int ProductId { get; set; }
-        public Models.Entities.Products.Products Product { get; set; }
+        public Models.Entities.Products Product { get; set; }
         public decimal DiscountAssigned { get; set; }
     }
 }

@@ -3,7 +3,6 @@ using FacturacionApi.Features.Factorys;
 using FacturacionApi.Features.Invoices;
 using FacturacionApi.Features.SarCorrelative;
 using FacturacionApi.Models.Entities.Users;
-using FacturacionCai.Features.Cai;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;

@@ -1,4 +1,3 @@
-using FacturacionApi.Models.Entities.Products;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Text.Json.Serialization;
 

@@ -1,4 +1,3 @@
-using FacturacionApi.Models.Entities.Security;
 using FacturacionApi.Models.Entities.Users;
 using System.Runtime.Serialization;
 

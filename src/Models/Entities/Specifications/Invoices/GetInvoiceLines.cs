@@ -1,4 +1,3 @@
-using FacturacionApi.Features.Invoices.InvoiceMainFeature.Queries.Invoices;
 
 namespace FacturacionApi.Models.Entities.Specifications.Invoices
 {
