@@ -3,7 +3,7 @@ using System.Net.Http.Json;
 using System.Text.Json;
 using Microsoft.AspNetCore.Mvc.Testing;
 
-namespace FacturacionApi.Tests;
+namespace ApiTests;
 
 /// <summary>
 /// One started API (Program as it is) for all tests, on the stand-in database from stubs/setup.sh.
@@ -46,6 +46,35 @@ public class ApiFixture : IDisposable
         var res = await Post("/api/Auth/register", new { name = "Ana", middlename = "Lopez", email, password, cellphone = "99999999" });
         return res.GetProperty("data").GetProperty("token").GetString();
     }
+
+    public static object Enterprise(string token, string city = "Tegucigalpa") => new
+    {
+        name = "Tienda", comercialName = "Tienda SA", city, address = "Centro", rtn = "08011999", phone = "9999", email = "tienda@example.com", userId = token
+    };
+
+    public static object Correlative(string token, string completeInitial = "000-001-01-00000001") => new
+    {
+        completeInitialCorrelative = completeInitial, completeFinalCorrelative = "000-001-01-00000100",
+        InitialCorrelative = 1, FinalCorrelative = 100, InitialDate = DateTime.Today.AddDays(-1), FinalDate = DateTime.Today.AddDays(30),
+        CAI = "CAI-0001", name = "Talonario", userId = token
+    };
+
+    /// <summary>
+    /// A new user with its enterprise (token of that step) and then its invoice range (final token).
+    /// </summary>
+    public async Task<(string Email, string EnterpriseToken, string Token)> NewShop()
+    {
+        string email = NewEmail();
+        string token = await Register(email);
+        var enterprise = await Post("/api/Enterprise/AddEnterprise", Enterprise(token), token);
+        string enterpriseToken = enterprise.GetProperty("data").GetProperty("token").GetString();
+        var range = await Post("/api/SarCorrelative/create-correlative", Correlative(enterpriseToken), enterpriseToken);
+        return (email, enterpriseToken, range.GetProperty("data").GetProperty("token").GetString());
+    }
+
+    public static string Message(JsonElement response) => response.GetProperty("message").GetString();
+
+    public static JsonElement Data(JsonElement response) => response.GetProperty("data");
 
     public void Dispose()
     {

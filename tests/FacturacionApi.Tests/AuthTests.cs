@@ -1,6 +1,6 @@
 using System.Text.Json;
 
-namespace FacturacionApi.Tests;
+namespace ApiTests;
 
 [Collection("api")]
 public class AuthTests(ApiFixture api)
