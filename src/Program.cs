@@ -22,11 +22,15 @@ using FacturacionApi.Features.Supplier;
 using FacturacionApi.Models.Entities.Auth;
 using FacturacionApi.Models.Repositories.GenericRepository;
 using FacturacionApi.Models.Repositories.UnitOfWork;
+using FacturacionApi.Utils;
 using Microsoft.AspNetCore.Authentication.JwtBearer;
 using Microsoft.AspNetCore.Identity;
 using Microsoft.IdentityModel.Tokens;
+using PdfSharp.Fonts;
 
 var builder = WebApplication.CreateBuilder(args);
+
+GlobalFontSettings.FontResolver = new LiberationFontResolver();
 
 // Both contexts configure their own connection in OnConfiguring.
 builder.Services.AddDbContext<FacturacionDbContext>();

@@ -1,4 +1,11 @@
+using System.IdentityModel.Tokens.Jwt;
+using System.IO.Compression;
 using System.Net.Http.Headers;
+using chat.Data;
+using FacturacionApi.Models.Entities.Auth;
+using FacturacionApi.Models.Entities.Location;
+using Microsoft.AspNetCore.Identity;
+using Microsoft.Extensions.DependencyInjection;
 using System.Net.Http.Json;
 using System.Text.Json;
 using Microsoft.AspNetCore.Mvc.Testing;
@@ -75,6 +82,62 @@ public class ApiFixture : IDisposable
     public static string Message(JsonElement response) => response.GetProperty("message").GetString();
 
     public static JsonElement Data(JsonElement response) => response.GetProperty("data");
+
+    public static object Product(string token, string code, decimal price = 115, int taxId = 3, int quantity = 10, decimal cost = 50,
+        int categoryId = 0, int unitMeasurementId = 0, bool generateCode = false) => new
+    {
+        name = "Producto " + code, description = "Descripcion", price, taxId, categoryId, unitMeasurementId, quantity, code,
+        purcharsePrice = cost, supplier = 1, generateCode, userIdentifiquer = token
+    };
+
+    /// <summary>
+    /// Adds a product to the shop and answers its id.
+    /// </summary>
+    public async Task<int> AddProduct(string token, string code, decimal price = 115, int taxId = 3, int quantity = 10)
+    {
+        Assert.Null(Message(await Post("/api/Product/AddNewProduct", Product(token, code, price, taxId, quantity), token)));
+        var products = Data(await Get($"/api/Product/GetByWareHouse?userid={token}", token));
+        return products.EnumerateArray().First(p => p.GetProperty("code").GetString() == code).GetProperty("productId").GetInt32();
+    }
+
+    /// <summary>
+    /// Gives the user that one Identity role (none for a seller: login falls back to Vendedor) and
+    /// answers the token of a new login.
+    /// </summary>
+    public async Task<string> LoginAs(string email, string role)
+    {
+        using (var scope = Factory.Services.CreateScope())
+        {
+            var users = scope.ServiceProvider.GetRequiredService<UserManager<User>>();
+            var user = await users.FindByEmailAsync(email);
+            await users.RemoveFromRolesAsync(user, await users.GetRolesAsync(user));
+            if (role != "Vendedor")
+                await users.AddToRoleAsync(user, role);
+        }
+        var login = await Post("/api/Auth/login", new { email, password = "Secreta1!" });
+        return Data(login).GetProperty("token").GetString();
+    }
+
+    /// <summary>
+    /// Changes the user's warehouse row in the database, as its owner would.
+    /// </summary>
+    public async Task UpdateWareHouse(string token, Action<WareHouse> change)
+    {
+        int id = int.Parse(new JwtSecurityTokenHandler().ReadJwtToken(token).Claims.First(c => c.Type == "WareHouse").Value);
+        using var scope = Factory.Services.CreateScope();
+        var context = scope.ServiceProvider.GetRequiredService<FacturacionDbContext>();
+        change(await context.WareHouse.FindAsync(id));
+        await context.SaveChangesAsync();
+    }
+
+    /// <summary>
+    /// The print payload: base64 of gzip of the JSON parts.
+    /// </summary>
+    public static string Unpack(string payload)
+    {
+        using var gzip = new GZipStream(new MemoryStream(Convert.FromBase64String(payload)), CompressionMode.Decompress);
+        return new StreamReader(gzip).ReadToEnd();
+    }
 
     public void Dispose()
     {
