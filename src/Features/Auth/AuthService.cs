@@ -196,7 +196,7 @@ namespace FacturacionApi.Features.Auth
                 Token = _tokenService.CreateToken(userDetail)
             };
             string massageLog = "Ingreso al sistema";
-            var loggerDTO = new LoggerDTO(massageLog, 156, user.Name, "AuthService", "Login",userDetail.WareHouseId);
+            var loggerDTO = new LoggerDTO(massageLog, 156, userDetail.Name, "AuthService", "Login",userDetail.WareHouseId);
             await _logger.CreateLogerTransaccion(loggerDTO);
             userResponse.wareHouseList = await _enterpriseService.GetWareHouseByEnterprise(userResponse.Token);
             userResponse.exceptionUserPermisionsList = await _configuration.GetUserPermisionsExceptions(user.Id,userDetail.WareHouseId);

@@ -287,8 +287,8 @@ public class InvoicesServices : IInvoicesServices
                     productId: item.id,
                     price: item.purcharsePrice,
                     type: InventaryTypes.DebitType,
-                    debit: 0,
-                    credit: item.quantity,
+                    debit: item.quantity,
+                    credit: 0,
                     name: InventoryTransaccions.Sale,
                     description: description
                 );
@@ -387,7 +387,7 @@ public class InvoicesServices : IInvoicesServices
 
         // * Generamos el nombre
 
-        string InvoiceName = $"{invoiceCorrelative.PuntoEmision}-{invoiceCorrelative.Establecimiento}-{invoiceCorrelative.TipoDocumento}-{sarName}";
+        string InvoiceName = $"{invoiceCorrelative.Establecimiento}-{invoiceCorrelative.PuntoEmision}-{invoiceCorrelative.TipoDocumento}-{sarName}";
 
         return InvoiceName;
 
@@ -1039,8 +1039,8 @@ public class InvoicesServices : IInvoicesServices
                         productId: item.ProductId,
                         price: item.CostPrice,
                         type: InventaryTypes.CreditType,
-                        debit: item.Quantity,
-                        credit: 0,
+                        debit: 0,
+                        credit: item.Quantity,
                         name: InventoryTransaccions.InvoiceRevert,
                         description: description
                     );
