@@ -139,6 +139,18 @@ public class ApiFixture : IDisposable
         return new StreamReader(gzip).ReadToEnd();
     }
 
+    /// <summary>
+    /// The body of the newest mail the SMTP stand-in saved for that address (stubs/setup.sh).
+    /// </summary>
+    public static string MailTo(string email)
+    {
+        var mail = new DirectoryInfo("/tmp/facturacion-mail").GetFiles("*.eml").OrderByDescending(f => f.Name)
+            .Select(f => File.ReadAllText(f.FullName)).FirstOrDefault(text => text.Contains($"To: {email}\r\n"));
+        Assert.NotNull(mail);
+        string body = mail[(mail.IndexOf("\r\n\r\n") + 4)..];
+        return mail.Contains("Content-Transfer-Encoding: base64") ? System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(body)) : body;
+    }
+
     public void Dispose()
     {
         Client.Dispose();

@@ -24,10 +24,7 @@ public class MailService: IMailService
     public MailService(IConfiguration configuration, IConfigurationService configurationService)
     {
         _configuration = configuration;
-        smtpSettings.SmtpServer = "smtp.office365.com";
-        smtpSettings.SmtpPort = 587;
-        smtpSettings.Username = "sender@mail.example";
-        smtpSettings.Password = "<SMTP_PASSWORD>";
+        smtpSettings = configuration.GetSection("SmtpSettings").Get<SmtpSettings>();
         _configurationService = configurationService;
     }
 

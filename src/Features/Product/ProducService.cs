@@ -46,9 +46,10 @@ namespace FacturacionApi.Features.Product
 
         private readonly IInvoicesServices _invoiceService;
 
+        private readonly IConfiguration _configuration;
 
 
-        public ProducService(IUnitOfWork unitofWork, ProductDomain productDomain,ITokenService tokenService,IInventoryService inventoryService, IComonService  comomService, IInvoicesServices invoicesServices)
+        public ProducService(IUnitOfWork unitofWork, ProductDomain productDomain,ITokenService tokenService,IInventoryService inventoryService, IComonService  comomService, IInvoicesServices invoicesServices, IConfiguration configuration)
         {
             _unitOfWork = unitofWork;
 
@@ -61,6 +62,8 @@ namespace FacturacionApi.Features.Product
             _comomService = comomService;
 
             _invoiceService = invoicesServices;
+
+            _configuration = configuration;
 
         }
 
@@ -1034,7 +1037,7 @@ namespace FacturacionApi.Features.Product
 
         public async Task<Response> TestAudio()
         {
-            var token = "YOUR_OPENAI_API_KEY";
+            var token = _configuration["OpenAI:ApiKey"];
 
             var client = new HttpClient();
             client.DefaultRequestHeaders.Add("Authorization", $"Bearer {token}");
@@ -1046,7 +1049,7 @@ namespace FacturacionApi.Features.Product
                 instruction = "El texto en comillas tiene Producto,Cantidad,Precio devuelvelo en una estructura json"
             };
 
-            var request_ = new HttpRequestMessage(HttpMethod.Post, "https://api.openai.com/v1/edits");
+            var request_ = new HttpRequestMessage(HttpMethod.Post, _configuration["OpenAI:EditsUrl"]);
             request_.Content = new StringContent(JsonConvert.SerializeObject(requestData), System.Text.Encoding.UTF8, "application/json");
 
             HttpResponseMessage response = client.SendAsync(request_).Result;

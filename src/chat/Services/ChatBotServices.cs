@@ -12,7 +12,7 @@ namespace chat.Services
         /// <summary>
         /// A request without queryResult or intent throws NullReferenceException here.
         /// </summary>
-        public async void Execute(DialogFlowRequest request)
+        public void Execute(DialogFlowRequest request)
         {
 
             var name = request.queryResult.intent.displayName;
