@@ -5,7 +5,7 @@
 set -eu
 here=$(cd "$(dirname "$0")" && pwd)
 need=""
-for p in mariadb-server fonts-liberation python3-aiosmtpd; do
+for p in mariadb-server fonts-liberation python3-aiosmtpd openssl ca-certificates; do
   dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"
 done
 if [ -n "$need" ]; then
