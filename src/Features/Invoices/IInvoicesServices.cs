@@ -16,8 +16,7 @@ namespace FacturacionApi.Features.Invoices
         Task<Response> AddInvoices(InvoiceRequest request);
         Task<Response> GetInvoiceListByUser(string userId);
         /// <summary>
-        /// The flags choose whether the invoice is printed
-        /// and mailed.
+        /// The flags choose whether the invoice is printed and mailed.
         /// </summary>
         Task<Response> GetInvoiceById(string userId, int invoiceId, bool printInvoice, bool sendMail);
         Task<Response> CancelInvoice(string userId, int invoiceId);
