@@ -101,6 +101,12 @@ public class ApiFixture : IDisposable
     }
 
     /// <summary>
+    /// The product as GetByWareHouse lists it.
+    /// </summary>
+    public async Task<JsonElement> GetProduct(string token, int id) =>
+        Data(await Get($"/api/Product/GetByWareHouse?userid={token}", token)).EnumerateArray().First(p => p.GetProperty("productId").GetInt32() == id);
+
+    /// <summary>
     /// Gives the user that one Identity role (none for a seller: login falls back to Vendedor) and
     /// answers the token of a new login.
     /// </summary>

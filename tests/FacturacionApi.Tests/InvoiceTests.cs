@@ -25,9 +25,6 @@ public class InvoiceTests(ApiFixture api)
         userId = token, costumerRTN = costumer, productsList = products, invoicePayDetail = pays, Print = true
     };
 
-    private async Task<JsonElement> Product(string token, int id) =>
-        Data(await api.Get($"/api/Product/GetByWareHouse?userid={token}", token)).EnumerateArray().First(p => p.GetProperty("productId").GetInt32() == id);
-
     private async Task<int> AddCostumer(string token)
     {
         string rtn = Guid.NewGuid().ToString("N")[..14];
@@ -60,7 +57,7 @@ public class InvoiceTests(ApiFixture api)
         Assert.Equal("DOSCIENTOS QUINCE CON 00/100", invoice.GetProperty("cantidadEnLetras").GetString());
         Assert.Contains("000-001-01-00000002", Unpack(Message(answer)));
 
-        Assert.Equal(8, (await Product(shop.Token, shop.Exempt)).GetProperty("actualInventary").GetInt32());
+        Assert.Equal(8, (await api.GetProduct(shop.Token, shop.Exempt)).GetProperty("actualInventary").GetInt32());
         var range = Data(await api.Get($"/api/SarCorrelative/GetCorrelative?userId={shop.Token}", shop.Token))[0];
         Assert.Equal(2, range.GetProperty("actualCorrelative").GetInt32());
     }
@@ -136,7 +133,7 @@ public class InvoiceTests(ApiFixture api)
 
         var cancelled = Data(await api.Get($"/api/Invoice/Cancel/{shop.Token}/{id}", shop.Token));
         Assert.Equal((int)FacturacionApi.Models.Entities.Invoices.InvoiceStatus.Anulada, cancelled.GetProperty("status").GetInt32());
-        Assert.Equal(10, (await Product(shop.Token, shop.Exempt)).GetProperty("actualInventary").GetInt32());
+        Assert.Equal(10, (await api.GetProduct(shop.Token, shop.Exempt)).GetProperty("actualInventary").GetInt32());
         Assert.Equal("La factura ya se encuentra anulada", Message(await api.Get($"/api/Invoice/Cancel/{shop.Token}/{id}", shop.Token)));
     }
 

@@ -9,9 +9,6 @@ public class ProductTests(ApiFixture api)
     private static IEnumerable<string> Values(System.Text.Json.JsonElement list, string name = "viewValue") =>
         list.EnumerateArray().Select(x => x.GetProperty(name).GetString());
 
-    private async Task<System.Text.Json.JsonElement> Product(string token, int id) =>
-        Data(await api.Get($"/api/Product/GetByWareHouse?userid={token}", token)).EnumerateArray().First(p => p.GetProperty("productId").GetInt32() == id);
-
     [Fact]
     public async Task CategoriesAreListedAndAdded()
     {
@@ -75,7 +72,7 @@ public class ProductTests(ApiFixture api)
         put["price"] = 120;
         var response = await api.Client.PutAsJsonAsync($"/api/Product/id?id={id}", put);
         response.EnsureSuccessStatusCode();
-        Assert.Equal(120, (await Product(shop.Token, id)).GetProperty("productPrice").GetDecimal());
+        Assert.Equal(120, (await api.GetProduct(shop.Token, id)).GetProperty("productPrice").GetDecimal());
 
         var withStock = await api.Post("/api/Product/DeleteProduct", new { Id = id, name = "Renombrado", description = "Descripcion", userIdentifiquer = shop.Token }, shop.Token);
         Assert.Equal("El producto Renombrado tiene 10 unidades en Stock, no se puede eliminar", Message(withStock));
@@ -91,7 +88,7 @@ public class ProductTests(ApiFixture api)
         var shop = await api.NewShop();
         int id = await api.AddProduct(shop.Token, "301", quantity: 1);
         await api.Post("/api/Product/AddProductTransaccion", new { productId = id, transaccionType = "AdjustmentReduce", quantity = 1, buyCost = 50, userId = shop.Token, description = "Roto" }, shop.Token);
-        Assert.Equal("OUTOFSTOCK", (await Product(shop.Token, id)).GetProperty("inventoryStatus").GetString());
+        Assert.Equal("OUTOFSTOCK", (await api.GetProduct(shop.Token, id)).GetProperty("inventoryStatus").GetString());
         var deleted = await api.Post("/api/Product/DeleteProduct", new { Id = id, name = "Producto 301", description = "Descripcion", userIdentifiquer = shop.Token }, shop.Token);
         Assert.False(Data(deleted).GetProperty("isActive").GetBoolean());
     }
@@ -103,17 +100,17 @@ public class ProductTests(ApiFixture api)
         int id = await api.AddProduct(shop.Token, "400");
         var buy = await api.Post("/api/Product/AddProductTransaccion", new { productId = id, transaccionType = "Buy", quantity = 10, buyCost = 70, priceSale = 130, userId = shop.Token, description = "Compra" }, shop.Token);
         Assert.Equal("Se creo de forma correcta", Data(buy).GetString());
-        var product = await Product(shop.Token, id);
+        var product = await api.GetProduct(shop.Token, id);
         Assert.Equal(20, product.GetProperty("actualInventary").GetInt32());
         Assert.Equal(60, product.GetProperty("purcharsePrice").GetDecimal());
         Assert.Equal(130, product.GetProperty("productPrice").GetDecimal());
 
         await api.Post("/api/Product/AddProductTransaccion", new { productId = id, transaccionType = "AdjustmentAdd", quantity = 2, buyCost = 60, userId = shop.Token, description = "Ajuste" }, shop.Token);
-        product = await Product(shop.Token, id);
+        product = await api.GetProduct(shop.Token, id);
         Assert.Equal(22, product.GetProperty("actualInventary").GetInt32());
         Assert.Equal("INSTOCK", product.GetProperty("inventoryStatus").GetString());
         await api.Post("/api/Product/AddProductTransaccion", new { productId = id, transaccionType = "AdjustmentReduce", quantity = 5, buyCost = 60, userId = shop.Token, description = "Roto" }, shop.Token);
-        product = await Product(shop.Token, id);
+        product = await api.GetProduct(shop.Token, id);
         Assert.Equal(17, product.GetProperty("actualInventary").GetInt32());
         Assert.Equal("LOWSTOCK", product.GetProperty("inventoryStatus").GetString());
     }
@@ -140,7 +137,7 @@ public class ProductTests(ApiFixture api)
 
         var discounts = Data(await api.Get($"/api/Product/GetDiscountsByWarehouse?userId={shop.Token}", shop.Token));
         Assert.Equal(new[] { "Producto 500", "Todos" }, Values(discounts, "productName"));
-        Assert.Equal(10, (await Product(shop.Token, id)).GetProperty("discount").GetDecimal());
+        Assert.Equal(10, (await api.GetProduct(shop.Token, id)).GetProperty("discount").GetDecimal());
 
         int globalId = discounts[1].GetProperty("id").GetInt32();
         await api.Get($"/api/Product/DeleteDiscountById?userId={shop.Token}&id={globalId}", shop.Token);
