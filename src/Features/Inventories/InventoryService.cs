@@ -140,6 +140,23 @@ namespace FacturacionApi.Features.Inventories
                     lastBalance = kardex;
                     entradas.Add(kardex);
                 }
+                else if (item.Name == InventoryTransaccions.AdjustmentAdd)
+                {
+                    var kardex = new ProductKardex
+                    {
+                        id = count,
+                        tipo = item.Name,
+                        fecha = item.TransaccionDate.ToLongDateString(),
+                        descripcion = item.Description,
+                        costoUnitario = lastBalance.costoUnitario,
+                        entradaCantidad = item.Credit,
+                        entradaValor = item.Price,
+                        balanceCantidad = lastBalance.balanceCantidad + item.Credit,
+                        balanceValor = (lastBalance.balanceCantidad + item.Credit) * lastBalance.costoUnitario
+                    };
+                    lastBalance = kardex;
+                    entradas.Add(kardex);
+                }
                 else if (item.Name == InventoryTransaccions.AdjustmentReduce)
                 {
                     var kardex = new ProductKardex
