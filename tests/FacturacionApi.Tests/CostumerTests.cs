@@ -17,6 +17,7 @@ public class CostumerTests(ApiFixture api)
         string rtn = Guid.NewGuid().ToString("N")[..14];
         var added = Data(await api.Post("/api/Costumer/AddCostumer", Costumer(shop.Token, rtn), shop.Token));
         int id = added.GetProperty("costumersId").GetInt32();
+        Assert.Equal("El cliente ya existe para esta empresa", Message(await api.Post("/api/Costumer/AddCostumer", Costumer(shop.Token, rtn), shop.Token)));
 
         var byEnterprise = Data(await api.Get($"/api/Costumer/GetByEnterprise?userId={shop.Token}", shop.Token));
         Assert.Equal(rtn, Assert.Single(byEnterprise.EnumerateArray()).GetProperty("rtn").GetString());

@@ -144,7 +144,7 @@ namespace FacturacionApi.Features.Costumer
             else
             {
                
-                costumerId = ResultFind.Id;
+                return await AddWhenCostumerIsAlreadyCreated(userPermision, ResultFind);
 
 
             }
