@@ -1,4 +1,9 @@
+using System.IdentityModel.Tokens.Jwt;
 using System.Text.Json;
+using chat.Data;
+using FacturacionApi.Models.Entities.Location;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.DependencyInjection;
 using static ApiTests.ApiFixture;
 
 namespace ApiTests;
@@ -46,7 +51,7 @@ public class InvoiceTests(ApiFixture api)
             new object[] { new { id = shop.Pays["Efectivo"], total = 215 } }), shop.Token);
 
         var invoice = Data(answer);
-        Assert.Equal("000-001-01-00000002", invoice.GetProperty("facturaNumero").GetString());
+        Assert.Equal("000-001-01-00000001", invoice.GetProperty("facturaNumero").GetString());
         Assert.Equal("Consumidor Final", invoice.GetProperty("nombreCliente").GetString());
         Assert.Equal("Contado", invoice.GetProperty("terminoPago").GetString());
         Assert.Equal(2, invoice.GetProperty("lineasFactura").GetArrayLength());
@@ -55,21 +60,28 @@ public class InvoiceTests(ApiFixture api)
         Assert.Equal(15, invoice.GetProperty("impuestoISV15").GetDecimal());
         Assert.Equal(215, invoice.GetProperty("totalPago").GetDecimal());
         Assert.Equal("DOSCIENTOS QUINCE CON 00/100", invoice.GetProperty("cantidadEnLetras").GetString());
-        Assert.Contains("000-001-01-00000002", Unpack(Message(answer)));
+        Assert.Contains("000-001-01-00000001", Unpack(Message(answer)));
 
         Assert.Equal(8, (await api.GetProduct(shop.Token, shop.Exempt)).GetProperty("actualInventary").GetInt32());
         var range = Data(await api.Get($"/api/SarCorrelative/GetCorrelative?userId={shop.Token}", shop.Token))[0];
-        Assert.Equal(2, range.GetProperty("actualCorrelative").GetInt32());
+        Assert.Equal(1, range.GetProperty("actualCorrelative").GetInt32());
     }
 
     [Fact]
-    public async Task InvoiceNumberReadsInTheRangesOrder()
+    public async Task InvoiceNumberReadsInTheRangesOrderUpToItsLastNumber()
     {
         var shop = await Shop();
-        var invoice = Data(await api.Post("/api/Invoice/AddInvoice", Invoice(shop.Token,
-            new object[] { new { id = shop.Exempt, quantity = 1, price = 50 } }, new object[] { new { id = shop.Pays["Efectivo"], total = 50 } }), shop.Token));
+        object sale = Invoice(shop.Token, new object[] { new { id = shop.Exempt, quantity = 1, price = 50 } }, new object[] { new { id = shop.Pays["Efectivo"], total = 50 } });
+        var invoice = Data(await api.Post("/api/Invoice/AddInvoice", sale, shop.Token));
         Assert.StartsWith("000-001-01-", invoice.GetProperty("facturaNumero").GetString());
         Assert.StartsWith("000-001-01-", invoice.GetProperty("rangoAutorizadoInicial").GetString());
+
+        int rangeId = int.Parse(new JwtSecurityTokenHandler().ReadJwtToken(shop.Token).Claims.First(c => c.Type == "Correlative").Value);
+        using (var scope = api.Factory.Services.CreateScope())
+            await scope.ServiceProvider.GetRequiredService<FacturacionDbContext>().InvoiceCorrelative.Where(r => r.Id == rangeId)
+                .ExecuteUpdateAsync(r => r.SetProperty(x => x.ActualCorrelative, 99));
+        Assert.Equal("000-001-01-00000100", Data(await api.Post("/api/Invoice/AddInvoice", sale, shop.Token)).GetProperty("facturaNumero").GetString());
+        Assert.StartsWith("El correlativo siguiente es mayor", Message(await api.Post("/api/Invoice/AddInvoice", sale, shop.Token)));
     }
 
     [Fact]

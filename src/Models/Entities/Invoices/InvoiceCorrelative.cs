@@ -29,9 +29,9 @@ namespace FacturacionApi.Models.Entities.Invoices
             FinalCorrelative = correlative.FinalCorrelative;
             InitialDate = correlative.InitialDate;
             FinalDate = correlative.FinalDate;
-            // ActualCorrelative starts at the first number of the range, so the first invoice
-            // takes InitialCorrelative.
-            ActualCorrelative = correlative.InitialCorrelative;
+            // ActualCorrelative is the last number used: it starts one below the range, so the
+            // first invoice takes InitialCorrelative.
+            ActualCorrelative = correlative.InitialCorrelative - 1;
             completeInitialCorrelative = correlative.completeInitialCorrelative;
             completeFinalCorrelative = correlative.completeFinalCorrelative;
             PuntoEmision = puntoEmision;
