@@ -156,7 +156,8 @@ public class InvoiceTests(ApiFixture api)
         await api.Post("/api/Invoice/AddInvoice", Invoice(shop.Token,
             new object[] { new { id = shop.Exempt, quantity = 2, price = 50 } },
             new object[] { new { id = shop.Pays["Efectivo"], total = 70 }, new { id = shop.Pays["Credito"], total = 30 } }), shop.Token);
-        string userId = new System.IdentityModel.Tokens.Jwt.JwtSecurityTokenHandler().ReadJwtToken(shop.Token).Claims.First(c => c.Type == "UserId").Value;
+        var claims = new JwtSecurityTokenHandler().ReadJwtToken(shop.Token).Claims;
+        string userId = claims.First(c => c.Type == "UserId").Value;
 
         foreach (string filter in new[] { "ALL", userId, "" })
         {
@@ -170,12 +171,19 @@ public class InvoiceTests(ApiFixture api)
         string seller = await api.LoginAs(shop.Email, "Vendedor");
         Assert.Single(Data(await api.Post("/api/Invoice/GetInvoicesReport", Report(seller), seller)).GetProperty("invoices").EnumerateArray());
 
+        var second = new WareHouse(int.Parse(claims.First(c => c.Type == "Enterprise").Value), "Norte", "Tienda SA", "Sucursal", "08011999", "tienda@example.com", "9999");
+        using (var scope = api.Factory.Services.CreateScope())
+        {
+            var context = scope.ServiceProvider.GetRequiredService<FacturacionDbContext>();
+            context.WareHouse.Add(second);
+            await context.SaveChangesAsync();
+        }
         string superAdmin = await api.LoginAs(shop.Email, "SuperAdmin");
-        foreach (string wareHouse in new[] { "ALL", new System.IdentityModel.Tokens.Jwt.JwtSecurityTokenHandler().ReadJwtToken(shop.Token).Claims.First(c => c.Type == "WareHouse").Value })
+        foreach (var (wareHouse, invoices, cash) in new[] { ("ALL", 1, 70), (claims.First(c => c.Type == "WareHouse").Value, 1, 70), ($"{second.Id}", 0, 0) })
         {
             var report = Data(await api.Post("/api/Invoice/GetInvoicesReport", Report(superAdmin, "ALL", wareHouse), superAdmin));
-            Assert.Single(report.GetProperty("invoices").EnumerateArray());
-            Assert.Equal(70, report.GetProperty("pays")[0].GetProperty("total").GetDecimal());
+            Assert.Equal(invoices, report.GetProperty("invoices").GetArrayLength());
+            Assert.Equal(cash, report.GetProperty("pays").EnumerateArray().Sum(p => p.GetProperty("total").GetDecimal()));
         }
 
         var backwards = await api.Post("/api/Invoice/GetInvoicesReport", Report(shop.Token, fromDays: 1, toDays: -1), shop.Token);

@@ -1213,7 +1213,7 @@ public class InvoicesServices : IInvoicesServices
                 if (listInvoice.Any())
                     InvoiceReportList.AddRange(listInvoice);
 
-                List<PayReportDTO> payListReport = await GetPayByUserAndWareHouse(user, user.WareHouseId,
+                List<PayReportDTO> payListReport = await GetPayByUserAndWareHouse(user, warehouse,
                 request.initialDate, request.finalDate);
 
                 if (payListReport != null)
