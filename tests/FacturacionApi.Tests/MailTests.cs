@@ -42,7 +42,7 @@ public class MailTests(ApiFixture api)
             invoicePayDetail = new[] { new { id = cash, total = 50 } }, SendMail = true
         };
         Assert.Equal("El correo se envio de forma correcta", Data(await api.Post("/api/Invoice/AddInvoice", request, shop.Token)).GetString());
-        Assert.Contains("000-001-01-00000001", MailTo(costumerEmail));
+        Assert.Contains("Factura N.<strong> 000-001-01-00000001", MailTo(costumerEmail));
 
         int id = Data(await api.Get($"/api/Invoice/GetInvoicesByWareHouse?userId={shop.Token}", shop.Token))[0].GetProperty("invoiceId").GetInt32();
         File.Delete(new DirectoryInfo("/tmp/facturacion-mail").GetFiles().First(f => File.ReadAllText(f.FullName).Contains(costumerEmail)).FullName);
