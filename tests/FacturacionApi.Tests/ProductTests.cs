@@ -1,4 +1,8 @@
+using System.IdentityModel.Tokens.Jwt;
 using System.Net.Http.Json;
+using chat.Data;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.DependencyInjection;
 using static ApiTests.ApiFixture;
 
 namespace ApiTests;
@@ -8,6 +12,13 @@ public class ProductTests(ApiFixture api)
 {
     private static IEnumerable<string> Values(System.Text.Json.JsonElement list, string name = "viewValue") =>
         list.EnumerateArray().Select(x => x.GetProperty(name).GetString());
+
+    private async Task<int> LocalizationOf(string token)
+    {
+        int wareHouse = int.Parse(new JwtSecurityTokenHandler().ReadJwtToken(token).Claims.First(c => c.Type == "WareHouse").Value);
+        using var scope = api.Factory.Services.CreateScope();
+        return await scope.ServiceProvider.GetRequiredService<FacturacionDbContext>().Localization.Where(l => l.WareHouseId == wareHouse).Select(l => l.Id).SingleAsync();
+    }
 
     [Fact]
     public async Task CategoriesAreListedAndAdded()
@@ -48,7 +59,7 @@ public class ProductTests(ApiFixture api)
     {
         var shop = await api.NewShop();
         await api.Post("/api/Product/AddNewProduct", ApiFixture.Product(shop.Token, "", generateCode: true), shop.Token);
-        await api.Post("/api/Product/AddNewProduct", ApiFixture.Product(shop.Token, "", generateCode: true), shop.Token);
+        await api.Post("/api/Product/AddNewProduct", ApiFixture.Product(shop.Token, null, generateCode: true), shop.Token);
         var products = Data(await api.Get($"/api/Product/GetByWareHouse?userid={shop.Token}", shop.Token));
         Assert.Equal(new[] { "100", "101" }, Values(products, "code").Order());
         Assert.All(products.EnumerateArray(), p => Assert.Equal("Default", p.GetProperty("categoryName").GetString()));
@@ -57,6 +68,21 @@ public class ProductTests(ApiFixture api)
         Assert.Equal("El producto con el codigo 101 ya existe", Message(same));
         var shortCode = await api.Post("/api/Product/AddNewProduct", ApiFixture.Product(shop.Token, "12"), shop.Token);
         Assert.Equal("El codigo ingresado debe tener minimo 3 numeros", Message(shortCode));
+    }
+
+    [Fact]
+    public async Task ProductsGoOnlyToALocationOfTheUsersWarehouse()
+    {
+        var shop = await api.NewShop();
+        var other = await api.NewShop();
+        int otherLocation = await LocalizationOf(other.Token);
+        foreach (int localization in new[] { otherLocation, int.MaxValue })
+        {
+            var added = await api.Post("/api/Product/AddNewProduct", new { name = "Producto", description = "Descripcion", price = 10, taxId = 3, quantity = 1, code = "310", purcharsePrice = 5, localization, userIdentifiquer = shop.Token }, shop.Token);
+            Assert.Equal("No tiene asignado una localizacion por defecto", Message(added));
+        }
+        int own = await LocalizationOf(shop.Token);
+        Assert.Null(Message(await api.Post("/api/Product/AddNewProduct", new { name = "Producto", description = "Descripcion", price = 10, taxId = 3, quantity = 1, code = "310", purcharsePrice = 5, localization = own, userIdentifiquer = shop.Token }, shop.Token)));
     }
 
     [Fact]
@@ -70,14 +96,25 @@ public class ProductTests(ApiFixture api)
 
         var put = System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, object>>(Data(updated));
         put["price"] = 120;
-        var response = await api.Client.PutAsJsonAsync($"/api/Product/id?id={id}", put);
-        response.EnsureSuccessStatusCode();
+        Assert.Equal(System.Net.HttpStatusCode.Unauthorized, (await api.Client.PutAsJsonAsync($"/api/Product/id?id={id}", put)).StatusCode);
+        await api.Send(HttpMethod.Put, $"/api/Product/id?id={id}", put, shop.Token);
         Assert.Equal(120, (await api.GetProduct(shop.Token, id)).GetProperty("productPrice").GetDecimal());
 
         var withStock = await api.Post("/api/Product/DeleteProduct", new { Id = id, name = "Renombrado", description = "Descripcion", userIdentifiquer = shop.Token }, shop.Token);
         Assert.Equal("El producto Renombrado tiene 10 unidades en Stock, no se puede eliminar", Message(withStock));
+        var toDelete = new[] { new { id, name = "Renombrado", description = "Descripcion" } };
+        var listWithStock = await api.Post("/api/Product/DeleteProductByList", new { userIdentifiquer = shop.Token, productsToDelete = toDelete }, shop.Token);
+        Assert.Equal("Hubo un error al momento de actualizar el producto", Message(listWithStock));
 
-        var list = await api.Post("/api/Product/DeleteProductByList", new { userIdentifiquer = shop.Token, productsToDelete = new[] { new { id, name = "Renombrado", description = "Descripcion" } } }, shop.Token);
+        await api.Post("/api/Product/AddProductTransaccion", new { productId = id, transaccionType = "AdjustmentReduce", quantity = 10, buyCost = 50, userId = shop.Token, description = "Roto" }, shop.Token);
+        var other = await api.NewShop();
+        var byOther = await api.Post("/api/Product/DeleteProduct", new { Id = id, name = "Renombrado", description = "Descripcion", userIdentifiquer = other.Token }, other.Token);
+        Assert.Equal("El producto no se pudo encontrar", Message(byOther));
+        var listByOther = await api.Post("/api/Product/DeleteProductByList", new { userIdentifiquer = other.Token, productsToDelete = toDelete }, other.Token);
+        Assert.Equal("Hubo un error al momento de actualizar el producto", Message(listByOther));
+        Assert.Equal(0, (await api.GetProduct(shop.Token, id)).GetProperty("actualInventary").GetInt32());
+
+        var list = await api.Post("/api/Product/DeleteProductByList", new { userIdentifiquer = shop.Token, productsToDelete = toDelete }, shop.Token);
         Assert.Null(Message(list));
         Assert.Equal(new[] { "Seleccionar  - 0" }, Values(Data(await api.Get($"/api/Product/GetProductValues?userId={shop.Token}", shop.Token))));
     }
@@ -133,11 +170,14 @@ public class ProductTests(ApiFixture api)
         int id = await api.AddProduct(shop.Token, "500");
         var byProduct = await api.Post("/api/Product/AddNewDiscount", new { Name = "Promo", ProductId = $"{id}--Producto 500", HasDateRestriction = true, InitialDate = DateTime.Today.AddDays(-1), FinalDate = DateTime.Today.AddDays(5), Total = 10, UserId = shop.Token }, shop.Token);
         Assert.Equal("Exito al guardar los datos", Data(byProduct).GetString());
-        await api.Post("/api/Product/AddNewDiscount", new { Name = "Global", ProductId = "", isGlobalDiscount = true, HasQuantityRestriction = true, MaxQuantities = 5, Total = 5, UserId = shop.Token }, shop.Token);
+        await api.Post("/api/Product/AddNewDiscount", new { Name = "Global", ProductId = (string)null, isGlobalDiscount = true, HasQuantityRestriction = true, MaxQuantities = 5, Total = 5, UserId = shop.Token }, shop.Token);
 
         var discounts = Data(await api.Get($"/api/Product/GetDiscountsByWarehouse?userId={shop.Token}", shop.Token));
         Assert.Equal(new[] { "Producto 500", "Todos" }, Values(discounts, "productName"));
         Assert.Equal(10, (await api.GetProduct(shop.Token, id)).GetProperty("discount").GetDecimal());
+        int expired = await api.AddProduct(shop.Token, "501");
+        await api.Post("/api/Product/AddNewDiscount", new { Name = "Vencida", ProductId = $"{expired}", HasDateRestriction = true, HasQuantityRestriction = true, MaxQuantities = 5, InitialDate = DateTime.Today.AddDays(-10), FinalDate = DateTime.Today.AddDays(-5), Total = 20, UserId = shop.Token }, shop.Token);
+        Assert.Equal(0, (await api.GetProduct(shop.Token, expired)).GetProperty("discount").GetDecimal());
 
         int globalId = discounts[1].GetProperty("id").GetInt32();
         await api.Get($"/api/Product/DeleteDiscountById?userId={shop.Token}&id={globalId}", shop.Token);
@@ -184,13 +224,15 @@ public class ProductTests(ApiFixture api)
     {
         string name = $"{Guid.NewGuid():N}.mp3";
         var form = new MultipartFormDataContent { { new ByteArrayContent(new byte[] { 1, 2, 3 }), "file", name } };
-        var saved = await api.Client.PostAsync("/api/Product/PostAudio", form);
+        Assert.Equal(System.Net.HttpStatusCode.Unauthorized, (await api.Client.PostAsync("/api/Product/PostAudio", form)).StatusCode);
+        string token = await api.Register(NewEmail());
+        var saved = await api.Client.SendAsync(new HttpRequestMessage(HttpMethod.Post, "/api/Product/PostAudio") { Content = form, Headers = { { "Authorization", $"Bearer {token}" } } });
         Assert.Contains("Archivo de audio recibido.", await saved.Content.ReadAsStringAsync());
         string path = Path.Combine(Directory.GetCurrentDirectory(), "Audios", name);
         Assert.Equal(3, File.ReadAllBytes(path).Length);
         File.Delete(path);
 
-        var none = await api.Client.PostAsync("/api/Product/PostAudio", new MultipartFormDataContent { { new StringContent("x"), "x" } });
+        var none = await api.Client.SendAsync(new HttpRequestMessage(HttpMethod.Post, "/api/Product/PostAudio") { Content = new MultipartFormDataContent { { new StringContent("x"), "x" } }, Headers = { { "Authorization", $"Bearer {token}" } } });
         Assert.Equal(System.Net.HttpStatusCode.BadRequest, none.StatusCode);
     }
 }

@@ -5,7 +5,7 @@ namespace FacturacionApi.Features.Inventories
         public int SupplierId { get; set; }
         public DateTime BuyDate { get; set; }
         public string Reference { get; set; }
-        private List<ProductBuyLine> ProductLine { get; set; }
+        public List<ProductBuyLine> ProductLine { get; set; }
     }
 
     public class ProductBuyLine

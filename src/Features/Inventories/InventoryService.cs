@@ -84,7 +84,7 @@ namespace FacturacionApi.Features.Inventories
             var price = 0M;
             var count = 0;
             var lastBalance = new ProductKardex();
-            transaccions.OrderBy(x => x.Id);
+            transaccions = transaccions.OrderBy(x => x.Id).ToList();
             foreach (var item in transaccions)
             {
                 count += 1;

@@ -30,8 +30,9 @@ namespace FacturacionApi.Features.Product
         Task<Response> DeleteDiscount(string userId, int Id);
         Task<Response> TestAudio();
         /// <summary>
-        /// Looked up by product id, unlike PrintProductInformation, which takes the DTO.
+        /// Looked up by product id, unlike PrintProductInformation, which takes the DTO; only a
+        /// product of the user's enterprise is returned.
         /// </summary>
-        Task<Response> GetProductInformationToPrint(int id);
+        Task<Response> GetProductInformationToPrint(string userId, int id);
     }
 }

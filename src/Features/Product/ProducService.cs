@@ -94,7 +94,7 @@ namespace FacturacionApi.Features.Product
             }
 
             #region Identificadores
-            if (request.code.Length < 3 && request.generateCode == false)
+            if (request.generateCode == false && request.code.Length < 3)
             {
                 return new Response
                 {
@@ -142,7 +142,7 @@ namespace FacturacionApi.Features.Product
                 localizationId = await GetDefaultLocalization(userPermisions.WareHouseId); 
             } else
             {
-                localizationId =await GetLocalizationById(request.localization);    
+                localizationId =await GetLocalizationById(request.localization, userPermisions.WareHouseId);    
             }
 
             Response localizationResult = _productDomain.VerifyLocalizationToProduct(localizationId);
@@ -326,13 +326,13 @@ namespace FacturacionApi.Features.Product
             return localization.Id;
         }
 
-        private async Task<int> GetLocalizationById(int id)
+        private async Task<int> GetLocalizationById(int id, int wareHouseId)
         {
             LocalizationByIdSpec localization = new LocalizationByIdSpec(id);    
 
             Localization result =  await _unitOfWork.Repository<Localization>().GetByIdWithSpec(localization);
 
-            return result.Id;
+            return result != null && result.WareHouseId == wareHouseId ? result.Id : 0;
         }
 
         public async Task<Response> DeleteProduct(ProductDTO request)
@@ -351,7 +351,7 @@ namespace FacturacionApi.Features.Product
 
             Products product = await _unitOfWork.Repository<Products>().GetByIdWithSpec(productById);
 
-            if (product == null)
+            if (product == null || product.EnterpriseId != userPermisions.EnterpriseId)
             {
                 return new Response
                 {
@@ -410,7 +410,7 @@ namespace FacturacionApi.Features.Product
                 Products product = await _unitOfWork.Repository<Products>().GetByIdWithSpec(productById);
 
 
-                if (product == null)
+                if (product == null || product.EnterpriseId != userPermisions.EnterpriseId || product.ActualInventary > 0)
                 {
                     ProductsNotEliminated = ProductsNotEliminated + "," + item.name;
                 }
@@ -672,6 +672,8 @@ namespace FacturacionApi.Features.Product
 
                 foreach (var product in products)
                 {
+                    DiscountForProduct = 0;
+
                     if (discounts.Any())
                     {
 
@@ -682,11 +684,12 @@ namespace FacturacionApi.Features.Product
 
                             if (findIfDiscountExist.HasDateRestriccion || findIfDiscountExist.HasQuantityRestriccion)
                             {
-                                if (findIfDiscountExist.HasDateRestriccion == true && DateTime.Now >= findIfDiscountExist.InitialDate && DateTime.Now <= findIfDiscountExist.FinalDate)
+                                if (findIfDiscountExist.HasDateRestriccion == true && DateTime.Now >= findIfDiscountExist.InitialDate && DateTime.Now <= findIfDiscountExist.FinalDate
+                                    && (findIfDiscountExist.HasQuantityRestriccion == false || findIfDiscountExist.ActualQuantity < findIfDiscountExist.MaxQuantities))
                                 {
                                     DiscountForProduct = findIfDiscountExist.DiscountAssigned;
                                 } 
-                                else if (findIfDiscountExist.HasQuantityRestriccion == true && findIfDiscountExist.ActualQuantity < findIfDiscountExist.MaxQuantities)
+                                else if (findIfDiscountExist.HasDateRestriccion == false && findIfDiscountExist.HasQuantityRestriccion == true && findIfDiscountExist.ActualQuantity < findIfDiscountExist.MaxQuantities)
                                 {
                                     DiscountForProduct = findIfDiscountExist.DiscountAssigned;
                                 }
@@ -933,7 +936,7 @@ namespace FacturacionApi.Features.Product
             decimal TotalBuyCostPrice =  request.buyCost * request.quantity;
  
             int TotalActualInventory = product.ActualInventary + request.quantity;
-            decimal finalPurcharePrice = (TotalPurcharsePriceInStock+ TotalBuyCostPrice) / TotalActualInventory;
+            decimal finalPurcharePrice = TotalActualInventory == 0 ? request.buyCost : (TotalPurcharsePriceInStock+ TotalBuyCostPrice) / TotalActualInventory;
 
 
             product.ActualInventary = TotalActualInventory;
@@ -1003,6 +1006,14 @@ namespace FacturacionApi.Features.Product
 
         private async Task<Response> CreateAdjustmentReduceTransaccion(ProductTransaccion request, Products product)
         {
+            if (request.quantity > product.ActualInventary)
+            {
+                return new Response
+                {
+                    Message = $"El producto {product.Name} solo cuenta con {product.ActualInventary} unidades en Stock"
+                };
+            }
+
             InventoryTransaccionDTO transaccion = new InventoryTransaccionDTO(request.productId, request.buyCost, InventaryTypes.DebitType, 0,request.quantity, InventoryTransaccions.AdjustmentReduce, request.description);
 
             bool resultTracsacion = await _inventoryService.CreateInventoryTransaccion(transaccion, false);
@@ -1039,7 +1050,7 @@ namespace FacturacionApi.Features.Product
         {
             var token = _configuration["OpenAI:ApiKey"];
 
-            var client = new HttpClient();
+            using var client = new HttpClient();
             client.DefaultRequestHeaders.Add("Authorization", $"Bearer {token}");
  
             var requestData = new
@@ -1049,11 +1060,11 @@ namespace FacturacionApi.Features.Product
                 instruction = "El texto en comillas tiene Producto,Cantidad,Precio devuelvelo en una estructura json"
             };
 
-            var request_ = new HttpRequestMessage(HttpMethod.Post, _configuration["OpenAI:EditsUrl"]);
+            using var request_ = new HttpRequestMessage(HttpMethod.Post, _configuration["OpenAI:EditsUrl"]);
             request_.Content = new StringContent(JsonConvert.SerializeObject(requestData), System.Text.Encoding.UTF8, "application/json");
 
-            HttpResponseMessage response = client.SendAsync(request_).Result;
-            var message = response.Content.ReadAsStringAsync().Result;
+            using HttpResponseMessage response = await client.SendAsync(request_);
+            var message = await response.Content.ReadAsStringAsync();
 
 
             return new Response
@@ -1145,7 +1156,7 @@ namespace FacturacionApi.Features.Product
                 return userResult;
             }
 
-            List<string> ProductIds = discount.ProductId.Split(',').ToList();
+            List<string> ProductIds = discount.ProductId?.Split(',').ToList() ?? new List<string>();
 
             List<string> ProductIdsToAdd = new List<string>();
 
@@ -1312,9 +1323,14 @@ namespace FacturacionApi.Features.Product
 
         }
 
-        public async Task<Response> GetProductInformationToPrint(int id)
+        public async Task<Response> GetProductInformationToPrint(string userId, int id)
         {
             Products product = await _unitOfWork.Repository<Products>().GetByIdAsync(id);
+
+            if (product != null && !await ProductBelongsToEnterprise(product.Id, GetUserPermisionDetail(userId).EnterpriseId))
+            {
+                product = null;
+            }
 
 
             Response productResult = _productDomain.VerifyProductIsNotNull(product);

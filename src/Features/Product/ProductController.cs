@@ -113,6 +113,7 @@ public class ProductController : ControllerBase
         return await _productService.DeleteProductByList(request);
     }
 
+    [Authorize]
     [HttpPut("id")]
     public async Task<ActionResult<Products>> Put(int id, Products product)
     {
@@ -188,6 +189,8 @@ public class ProductController : ControllerBase
                 LoggerDTO loggerDTO = new LoggerDTO(exception, 206, "PDF","Print","Print", 0);
                 
                 await _logger.CreateLogerTransaccion(loggerDTO);
+
+                return StatusCode(StatusCodes.Status500InternalServerError);
                 
                 
             } 
@@ -242,6 +245,8 @@ public class ProductController : ControllerBase
                 LoggerDTO loggerDTO = new LoggerDTO(exception, 223, "imagen", "Print", "Print", 0);
                 
                 await _logger.CreateLogerTransaccion(loggerDTO);
+
+                return StatusCode(StatusCodes.Status500InternalServerError);
                 
             } 
          
@@ -256,9 +261,9 @@ public class ProductController : ControllerBase
                 barcode.Alignment = BarcodeStandard.AlignmentPositions.Center;
                 barcode.Width = 500;
                 barcode.Height = 600;
-                SKImage img = barcode.Encode(BarcodeStandard.Type.Code128, "1234", 500, 600);
+                using SKImage img = barcode.Encode(BarcodeStandard.Type.Code128, "1234", 500, 600);
 
-                SKBitmap bitmap = SKBitmap.FromImage(img);
+                using SKBitmap bitmap = SKBitmap.FromImage(img);
 
                 // Guardar el bitmap en un archivo local (opcional)
                 string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "mi_imagen2.png");
@@ -285,6 +290,8 @@ public class ProductController : ControllerBase
                 LoggerDTO loggerDTO = new LoggerDTO(exception, 287, "barcoe", "Print", "Print", 0);
                 
                 await _logger.CreateLogerTransaccion(loggerDTO);
+
+                return StatusCode(StatusCodes.Status500InternalServerError);
                 
             } 
         }
@@ -312,6 +319,7 @@ public class ProductController : ControllerBase
         return string.Empty;
     }
 
+    [Authorize]
     [HttpPost("PostAudio")]
     public async Task<IActionResult> PostAudio()
     {
