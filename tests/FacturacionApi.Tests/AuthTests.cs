@@ -1,4 +1,7 @@
 using System.Text.Json;
+using chat.Data;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace ApiTests;
 
@@ -23,6 +26,14 @@ public class AuthTests(ApiFixture api)
 
         Assert.True((await api.Get($"/api/Auth/validateEmail?email={email}")).GetBoolean());
         Assert.False((await api.Get($"/api/Auth/validateEmail?email={ApiFixture.NewEmail()}")).GetBoolean());
+
+        string second = ApiFixture.NewEmail();
+        await api.Register(second);
+        using var scope = api.Factory.Services.CreateScope();
+        var ids = await scope.ServiceProvider.GetRequiredService<FacturacionDbContext>().UserPermisionDetail
+            .Where(u => u.Email == email || u.Email == second).Select(u => u.userUniqueIdentifiquer).ToListAsync();
+        Assert.Equal(2, ids.Distinct().Count());
+        Assert.DoesNotContain(Guid.Empty, ids);
     }
 
     [Fact]

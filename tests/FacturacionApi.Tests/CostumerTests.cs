@@ -41,6 +41,10 @@ public class CostumerTests(ApiFixture api)
         Assert.Equal("Juanito", edited.GetProperty("name").GetString());
         Assert.Equal(rtn, edited.GetProperty("rtn").GetString());
         Assert.Equal("Colonia", edited.GetProperty("address").GetString());
+
+        var other = await api.NewShop();
+        var byOther = await api.Post("/api/Costumer/EditCostumer", new { Id = id, Name = "Pedro", MiddleName = "Perez", userIdentifiquer = other.Token }, other.Token);
+        Assert.Equal("No se pudo encontrar este cliente", Message(byOther));
     }
 
     [Fact]

@@ -14,8 +14,10 @@ public class MailTests(ApiFixture api)
         Assert.Equal("Exito", Data(await api.Get($"/api/Auth/recovery-password?email={email}")).GetString());
 
         string token = Regex.Match(MailTo(email), "recovery\\?token=([^<\\s]+)").Groups[1].Value;
-        var changed = await api.Get($"/api/Auth/recovery-password-confirm?email={email}&pass=Nueva123!&token={Uri.EscapeDataString(token)}");
-        Assert.Equal("Se cambio de forma correcta", Data(changed).GetString());
+        Assert.Equal(System.Net.HttpStatusCode.MethodNotAllowed, (await api.Client.GetAsync($"/api/Auth/recovery-password-confirm?email={email}&pass=Nueva123!&token={Uri.EscapeDataString(token)}")).StatusCode);
+        var form = new FormUrlEncodedContent(new Dictionary<string, string> { ["email"] = email, ["pass"] = "Nueva123!", ["token"] = token });
+        var changed = await api.Client.PostAsync("/api/Auth/recovery-password-confirm", form);
+        Assert.Contains("Se cambio de forma correcta", await changed.Content.ReadAsStringAsync());
 
         Assert.Null(Message(await api.Post("/api/Auth/login", new { email, password = "Nueva123!" })));
         Assert.Equal("Usuario o contrasena no validos", Message(await api.Post("/api/Auth/login", new { email, password = "Secreta1!" })));

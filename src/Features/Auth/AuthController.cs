@@ -51,8 +51,8 @@ namespace FacturacionApi.Features.Auth
             return res;
         }
 
-        [HttpGet("recovery-password-confirm")]
-        public async Task<ActionResult<Response>> RecoveryPasswordConfirm(string email, string pass, string token)
+        [HttpPost("recovery-password-confirm")]
+        public async Task<ActionResult<Response>> RecoveryPasswordConfirm([FromForm] string email, [FromForm] string pass, [FromForm] string token)
         {
             Response res = await _authService.ForgetPasswordConfirm(email, pass, token);
             return res;

@@ -215,7 +215,7 @@ namespace FacturacionApi.Features.Auth
             userPermision.IsActive = true;
             userPermision.Name = request.Name;
             userPermision.Description = "New User";
-            userPermision.userUniqueIdentifiquer = new Guid();
+            userPermision.userUniqueIdentifiquer = Guid.NewGuid();
             userPermision.EnterpriseId = request.EnterpriseId;
             userPermision.WareHouseId = request.WareHouseId;
 

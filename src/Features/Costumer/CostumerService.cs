@@ -72,7 +72,8 @@ namespace FacturacionApi.Features.Costumer
 
             var CostumerEdit = await _unitOfWork.Repository<Models.Entities.Users.Costumers>().GetByIdWithSpec(spec);
 
-            if(CostumerEdit == null)
+            if(CostumerEdit == null || await _unitOfWork.Repository<CostumersWithEnterpriseDetail>()
+                .GetByIdWithSpec(new CostumerByIdAndEnterpriseIdSpec(costumer.Id, userPermision.EnterpriseId)) == null)
             {
                 return new Response { Message = "No se pudo encontrar este cliente" };
             }

@@ -30,7 +30,28 @@ namespace FacturacionApi.Features.Supplier
             if (!string.IsNullOrEmpty(validSupplierProperties.Message))
                 return validSupplierProperties;
 
+            if (!request.isCreating)
+                return await EditSupplier(request, userPermisionDetail);
+
             return await AddWhenSupplierIsNotCreated(request, userPermisionDetail);
+        }
+        private async Task<Response> EditSupplier(SupplierDTO supplier, UserPermisionDetail userPermision)
+        {
+            var supplierEdit = (await _unitOfWork.Repository<SupplierEnterpriseDetail>().GetAllWithSpec(new GetSuplirByEnterprise(userPermision.EnterpriseId)))
+                .FirstOrDefault(x => x.SuppliersId == supplier.Id)?.Suppliers;
+            if (supplierEdit == null)
+                return new Response() { Message = "No se pudo encontrar este proveedor" };
+
+            supplierEdit.Name = supplier.Name;
+            supplierEdit.MiddleName = supplier.MiddleName;
+            supplierEdit.RTN = supplier.RTN;
+            supplierEdit.Address = supplier.Address;
+            supplierEdit.CellPhone = supplier.CellPhone;
+            _unitOfWork.Repository<Suppliers>().UpdateEntity(supplierEdit);
+            if (await _unitOfWork.Complete() <= 0)
+                return new Response() { Message = "No se pudo actualizar el proveedor" };
+
+            return new Response() { Data = supplierEdit };
         }
         private async Task<Response> AddWhenSupplierIsNotCreated(SupplierDTO supplier, UserPermisionDetail userPermision)
         {
@@ -49,6 +70,9 @@ namespace FacturacionApi.Features.Supplier
             else
             {
                 supplierId = supplierExist.Id;
+                var enterpriseSuppliers = await _unitOfWork.Repository<SupplierEnterpriseDetail>().GetAllWithSpec(new GetSuplirByEnterprise(userPermision.EnterpriseId));
+                if (enterpriseSuppliers.Any(x => x.SuppliersId == supplierId))
+                    return new Response() { Message = "El proveedor ya existe para esta empresa" };
             }
             var result = await CreateEnterpriseSupplierDetail(userPermision.EnterpriseId, supplierId);
             return result;
