@@ -154,7 +154,11 @@ public class ApiFixture : IDisposable
             .Select(f => File.ReadAllText(f.FullName)).FirstOrDefault(text => text.Contains($"To: {email}\r\n"));
         Assert.NotNull(mail);
         string body = mail[(mail.IndexOf("\r\n\r\n") + 4)..];
-        return mail.Contains("Content-Transfer-Encoding: base64") ? System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(body)) : body;
+        if (!mail.Contains("Content-Transfer-Encoding: base64"))
+            return body;
+        // Each base64 part (the body, then any attachment) decoded in turn.
+        return string.Concat(System.Text.RegularExpressions.Regex.Matches(mail, "Content-Transfer-Encoding: base64\r\n(?:.+\r\n)*\r\n([A-Za-z0-9+/=\r\n]+)")
+            .Select(m => System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(m.Groups[1].Value))));
     }
 
     public void Dispose()

@@ -115,7 +115,7 @@ public class InvoiceTests(ApiFixture api)
         var discounted = Data(await api.Post("/api/Invoice/AddInvoice", Invoice(shop.Token,
             new object[] { new { id = shop.Taxed, quantity = 2, price = 103.5, discount = 10 } }, new object[] { new { id = shop.Pays["Efectivo"], total = 207 } }), shop.Token));
         Assert.Equal(23, discounted.GetProperty("lineasFactura")[0].GetProperty("discount").GetDecimal());
-        Assert.True(discounted.GetProperty("discount").GetDecimal() > 0);
+        Assert.Equal(23, discounted.GetProperty("discount").GetDecimal());
         Assert.Equal(207, discounted.GetProperty("totalPago").GetDecimal());
 
         var unpaid = await api.Post("/api/Invoice/AddInvoice", Invoice(shop.Token,
@@ -124,6 +124,13 @@ public class InvoiceTests(ApiFixture api)
         var tooMany = await api.Post("/api/Invoice/AddInvoice", Invoice(shop.Token,
             new object[] { new { id = shop.Exempt, quantity = 50, price = 50 } }, new object[] { new { id = shop.Pays["Efectivo"], total = 2500 } }), shop.Token);
         Assert.StartsWith("El producto Producto 800Solo cuenta con 8", Message(tooMany));
+
+        using (var scope = api.Factory.Services.CreateScope())
+            await scope.ServiceProvider.GetRequiredService<FacturacionDbContext>().PayTypeEnterprise.Where(p => p.Id == shop.Pays["Credito"])
+                .ExecuteUpdateAsync(p => p.SetProperty(x => x.IsActive, false));
+        var inactive = await api.Post("/api/Invoice/AddInvoice", Invoice(shop.Token,
+            new object[] { new { id = shop.Exempt, quantity = 1, price = 50 } }, new object[] { new { id = shop.Pays["Credito"], total = 50 } }, costumer), shop.Token);
+        Assert.Equal("El tipo de pago para la cantidad 50 no esta configurado", Message(inactive));
     }
 
     [Fact]
@@ -142,6 +149,31 @@ public class InvoiceTests(ApiFixture api)
         var reprint = await api.Get($"/api/Invoice/{shop.Token}/{id}/true/false", shop.Token);
         Assert.Equal(listed.GetProperty("sarNumber").GetString(), Data(reprint).GetProperty("facturaNumero").GetString());
         Assert.Contains(listed.GetProperty("sarNumber").GetString(), Unpack(Message(reprint)));
+
+        var claims = new JwtSecurityTokenHandler().ReadJwtToken(shop.Token).Claims;
+        using (var scope = api.Factory.Services.CreateScope())
+        {
+            var context = scope.ServiceProvider.GetRequiredService<FacturacionDbContext>();
+            var next = new FacturacionApi.Models.Entities.Invoices.InvoiceCorrelative(new FacturacionApi.Features.SarCorrelative.CorrelativeDTO
+            {
+                InitialCorrelative = 101, FinalCorrelative = 200, InitialDate = DateTime.Today, FinalDate = DateTime.Today.AddDays(30),
+                completeInitialCorrelative = "000-001-01-00000101", completeFinalCorrelative = "000-001-01-00000200", CAI = "CAI-0002"
+            }, int.Parse(claims.First(c => c.Type == "WareHouse").Value), "000", "001", "01", "Talonario 2");
+            context.InvoiceCorrelative.Add(next);
+            await context.SaveChangesAsync();
+            await context.UserPermisionDetail.Where(u => u.Email == shop.Email).ExecuteUpdateAsync(u => u.SetProperty(x => x.CorrelativeId, next.Id));
+        }
+        string renewed = Data(await api.Post("/api/Auth/login", new { email = shop.Email, password = "Secreta1!" })).GetProperty("token").GetString();
+        var earlier = Data(await api.Get($"/api/Invoice/{renewed}/{id}/true/false", renewed));
+        Assert.Equal("CAI-0001", earlier.GetProperty("facturaCAI").GetString());
+        Assert.Equal("000-001-01-00000001", earlier.GetProperty("rangoAutorizadoInicial").GetString());
+
+        int free = await api.AddProduct(shop.Token, "802", price: 0, taxId: 2);
+        var gift = Data(await api.Post("/api/Invoice/AddInvoice", Invoice(renewed,
+            new object[] { new { id = free, quantity = 1, price = 0 } }, new object[] { new { id = shop.Pays["Efectivo"], total = 0 } }), renewed));
+        Assert.Equal("000-001-01-00000101", gift.GetProperty("facturaNumero").GetString());
+        var giftRow = Data(await api.Get($"/api/Invoice/GetInvoicesByWareHouse?userId={shop.Token}", shop.Token)).EnumerateArray().First(i => i.GetProperty("invoiceId").GetInt32() != id);
+        Assert.Equal(0, giftRow.GetProperty("payPercentaje").GetDecimal());
 
         var cancelled = Data(await api.Get($"/api/Invoice/Cancel/{shop.Token}/{id}", shop.Token));
         Assert.Equal((int)FacturacionApi.Models.Entities.Invoices.InvoiceStatus.Anulada, cancelled.GetProperty("status").GetInt32());
@@ -185,6 +217,20 @@ public class InvoiceTests(ApiFixture api)
             Assert.Equal(invoices, report.GetProperty("invoices").GetArrayLength());
             Assert.Equal(cash, report.GetProperty("pays").EnumerateArray().Sum(p => p.GetProperty("total").GetDecimal()));
         }
+
+        string sellerEmail = NewEmail();
+        await api.Register(sellerEmail);
+        int pointOfSale = int.Parse(claims.First(c => c.Type == "PointOfSale").Value), range = int.Parse(claims.First(c => c.Type == "Correlative").Value);
+        using (var scope = api.Factory.Services.CreateScope())
+            await scope.ServiceProvider.GetRequiredService<FacturacionDbContext>().UserPermisionDetail.Where(u => u.Email == sellerEmail)
+                .ExecuteUpdateAsync(u => u.SetProperty(x => x.EnterpriseId, second.EnterpriseId).SetProperty(x => x.WareHouseId, second.Id)
+                    .SetProperty(x => x.PointOfSaleId, pointOfSale).SetProperty(x => x.CorrelativeId, range));
+        string north = Data(await api.Post("/api/Auth/login", new { email = sellerEmail, password = "Secreta1!" })).GetProperty("token").GetString();
+        await api.Post("/api/Invoice/AddInvoice", Invoice(north, new object[] { new { id = shop.Exempt, quantity = 1, price = 50 } },
+            new object[] { new { id = shop.Pays["Efectivo"], total = 50 } }), north);
+        var northReport = Data(await api.Post("/api/Invoice/GetInvoicesReport", Report(superAdmin, "ALL", $"{second.Id}"), superAdmin));
+        Assert.Equal(1, northReport.GetProperty("invoices").GetArrayLength());
+        Assert.Equal(50, northReport.GetProperty("pays").EnumerateArray().Sum(p => p.GetProperty("total").GetDecimal()));
 
         var backwards = await api.Post("/api/Invoice/GetInvoicesReport", Report(shop.Token, fromDays: 1, toDays: -1), shop.Token);
         Assert.Equal("La fecha de inicio no puede ser mayor que la fecha final", Message(backwards));
@@ -241,6 +287,7 @@ public class InvoiceTests(ApiFixture api)
         string token = await api.Register(NewEmail());
         Assert.Equal("Correct", Message(await api.Post("/api/Invoice/AddInvoiceProform", new { Name = "Proforma", ProformLine = Array.Empty<object>() }, token)));
         var proforms = Data(await api.Post("/api/Invoice/GetInvoiceProform", new { }, token));
+        Assert.Equal(System.Net.HttpStatusCode.Unauthorized, (await api.Client.PostAsync("/api/Invoice/GetInvoiceProform", null)).StatusCode);
         Assert.Contains(proforms.EnumerateArray(), p => p.GetProperty("proformLine").GetArrayLength() == 1);
     }
 }

@@ -44,7 +44,10 @@ public class MailTests(ApiFixture api)
             invoicePayDetail = new[] { new { id = cash, total = 50 } }, SendMail = true
         };
         Assert.Equal("El correo se envio de forma correcta", Data(await api.Post("/api/Invoice/AddInvoice", request, shop.Token)).GetString());
-        Assert.Contains("Factura N.<strong> 000-001-01-00000001", MailTo(costumerEmail));
+        string mail = MailTo(costumerEmail);
+        Assert.Contains("Factura N.<strong> 000-001-01-00000001", mail);
+        Assert.Equal(2, Regex.Matches(mail, "Total venta L.").Count);
+        Assert.Equal(2, Regex.Matches(mail, "Importe exento L.").Count);
 
         int id = Data(await api.Get($"/api/Invoice/GetInvoicesByWareHouse?userId={shop.Token}", shop.Token))[0].GetProperty("invoiceId").GetInt32();
         File.Delete(new DirectoryInfo("/tmp/facturacion-mail").GetFiles().First(f => File.ReadAllText(f.FullName).Contains(costumerEmail)).FullName);

@@ -83,6 +83,7 @@ namespace FacturacionApi.Features.Invoice
             return result;
         }
 
+        [Authorize]
         [HttpPost("GetInvoiceProform")]
         public async Task<Response> GetInvoiceProform()
         {

@@ -79,6 +79,8 @@ namespace FacturacionApi.Features.Invoices
         {
             decimal result = 0m;
             var efectivo = pay.PayCash + pay.PayOther;
+            if (total == 0m)
+                return result;
             result = (efectivo/total)*100m;
             return Math.Round(result, 2);
         }

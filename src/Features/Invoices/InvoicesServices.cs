@@ -86,7 +86,7 @@ public class InvoicesServices : IInvoicesServices
         var payTypeSpec = new GetPayTypeEnterprise(enterprise.Id);
 
         IReadOnlyList<PayTypeEnterprise> payTypeList = await _unitOfWork.Repository<PayTypeEnterprise>()
-                                            .GetAllAsync();
+                                            .GetAllWithSpec(payTypeSpec);
 
         Response hasPayConfigured = _invoiceDomain.hasPayConfigured(payTypeList.ToList());
 
@@ -203,7 +203,7 @@ public class InvoicesServices : IInvoicesServices
                 // * Actualizamos el descuento
                 _unitOfWork.Repository<Discount>().UpdateEntity(actualDiscount);
 
-                totalInvoiceDiscount = totalInvoiceDiscount + (item.quantity * Convert.ToDecimal(item.price))
+                totalInvoiceDiscount = totalInvoiceDiscount + (item.quantity * product.Price)
                 * actualDiscount.DiscountAssigned / 100;
 
                 productPriceWithDiscount = (product.Price - ((product.Price * actualDiscount.DiscountAssigned) / 100));
@@ -326,7 +326,7 @@ public class InvoicesServices : IInvoicesServices
 
         int resultSaveInvoice = await _unitOfWork.Complete();
 
-        if (resultSaveInvoice <= 0)
+        if (resultSaveInvoice <= 0 && request.invoicePayDetail.Any(x => x.total > 0))
         {
             _unitOfWork.Rollback();
             return new Response { Message = "No se pudo guardar la transaccion Error grave" };
@@ -603,7 +603,7 @@ public class InvoicesServices : IInvoicesServices
         {
             var messageToUse = String.IsNullOrEmpty(Message) ? "El correo se envio de forma correcta" : Message;
 
-            return new Response { Data = messageToUse };
+            return String.IsNullOrEmpty(Message) ? new Response { Data = messageToUse } : new Response { Message = messageToUse };
         }
         else
             return new Response { Data = response, Message = GenerateJsonInformation(response, wareHouse, IsReprint, true, false, new BarcodeWriterOwn()) };
@@ -732,7 +732,7 @@ public class InvoicesServices : IInvoicesServices
                             </table>
                             <table style='margin-left: auto; width: auto; font-size: 0.8em;'>
     <tr>
-        <td style='line-height: 4px;'>Importe exento L.</td>
+        <td style='line-height: 4px;'>Total venta L.</td>
         <td style='line-height: 4px;'>{factura.TotalSale.ToString("0.00")}</td>
     </tr>
     <tr>
@@ -924,7 +924,7 @@ public class InvoicesServices : IInvoicesServices
         if (!String.IsNullOrEmpty(warehousesResponse.Message))
             return warehousesResponse;
 
-        // * Obtenemos el Correlativo para el CAI y comprobar que la correlatividad actual
+        // * Comprobamos la correlatividad actual; el CAI de la reimpresion es el del correlativo de la factura
         InvoiceCorrelative correlative = await _unitOfWork.Repository<InvoiceCorrelative>().GetByIdAsync(userPermisions.CorrelativeId);
 
         Response responeseCorrelative = _invoiceDomain.isCorrelativeValid(correlative);
@@ -953,7 +953,8 @@ public class InvoicesServices : IInvoicesServices
 
         await _logger.CreateLogerTransaccion(loggerDTO);
 
-        Response responseInvoiceResponse = await GetInvoiceResponse(invoice, correlative, invoice.Costumer,
+        Response responseInvoiceResponse = await GetInvoiceResponse(invoice,
+         await _unitOfWork.Repository<InvoiceCorrelative>().GetByIdAsync(invoice.InvoiceCorrelativeId), invoice.Costumer,
          invoice.InvoiceLines.ToList(), wareHouse, isReprint, invoiceRequest);
 
         return responseInvoiceResponse;
@@ -1202,7 +1203,7 @@ public class InvoicesServices : IInvoicesServices
         foreach (var warehouse in wareHouseList)
         {
             List<UserPermisionDetail> allUsersReport = await GetUserFilter(request.userFilter,
-           userPermisions.UserId, userPermisions.WareHouseId, loggedUser: userPermisions);
+           userPermisions.UserId, warehouse, loggedUser: userPermisions);
 
             // * Obtenemos las facturas y los pagos de cada uno de los usuarios
             foreach (UserPermisionDetail user in allUsersReport)

@@ -62,6 +62,9 @@ public class MailService: IMailService
 
             mailMessage.To.Add(mail.toEmail);
 
+            if (mail.ContainsAttachment && !string.IsNullOrEmpty(mail.Attachment))
+                mailMessage.Attachments.Add(Attachment.CreateAttachmentFromString(mail.Attachment, mail.AttachmentName, System.Text.Encoding.UTF8, "text/html"));
+
             smtpClient.Send(mailMessage);
            
         }

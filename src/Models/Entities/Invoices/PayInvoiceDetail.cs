@@ -59,9 +59,9 @@ namespace FacturacionApi.Models.Entities.Invoices
 
 
         /// <summary>
-        /// ForeignKey names InvoiceId explicitly as the key for the Invoice navigation.
+        /// ForeignKey on the key property names the Invoice navigation it belongs to.
         /// </summary>
-        [ForeignKey("InvoiceId")]
+        [ForeignKey("Invoice")]
         public int InvoiceId { get; set; }
         public Invoice Invoice { get; set; }
 
