@@ -601,9 +601,10 @@ public class InvoicesServices : IInvoicesServices
 
         if (!request.Print)
         {
-            var messageToUse = String.IsNullOrEmpty(Message) ? "El correo se envio de forma correcta" : Message;
+            if (!String.IsNullOrEmpty(Message))
+                return new Response { Message = Message };
 
-            return String.IsNullOrEmpty(Message) ? new Response { Data = messageToUse } : new Response { Message = messageToUse };
+            return new Response { Data = "El correo se envio de forma correcta" };
         }
         else
             return new Response { Data = response, Message = GenerateJsonInformation(response, wareHouse, IsReprint, true, false, new BarcodeWriterOwn()) };

@@ -70,8 +70,7 @@ namespace FacturacionApi.Features.Supplier
             else
             {
                 supplierId = supplierExist.Id;
-                var enterpriseSuppliers = await _unitOfWork.Repository<SupplierEnterpriseDetail>().GetAllWithSpec(new GetSuplirByEnterprise(userPermision.EnterpriseId));
-                if (enterpriseSuppliers.Any(x => x.SuppliersId == supplierId))
+                if ((await getSuppliersList(userPermision.EnterpriseId)).Any(x => x.Id == supplierId))
                     return new Response() { Message = "El proveedor ya existe para esta empresa" };
             }
             var result = await CreateEnterpriseSupplierDetail(userPermision.EnterpriseId, supplierId);
