@@ -18,7 +18,7 @@ namespace FacturacionApi.Data
 
         }
 
-        public AuthDbContext(Microsoft.EntityFrameworkCore.DbContextOptions<AuthDbContext> options) : base(options)
+        public AuthDbContext(DbContextOptions<AuthDbContext> options) : base(options)
         {
 
         }
@@ -27,7 +27,7 @@ namespace FacturacionApi.Data
         /// Runs even when options come from the injected constructor; AddJsonFile is not optional,
         /// so a missing appsettings.json in the working directory throws.
         /// </summary>
-        protected override void OnConfiguring(Microsoft.EntityFrameworkCore.DbContextOptionsBuilder optionsBuilder)
+        protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
         {
             var configuration = new ConfigurationBuilder()
               .SetBasePath(Directory.GetCurrentDirectory())

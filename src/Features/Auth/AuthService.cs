@@ -52,70 +52,67 @@ namespace FacturacionApi.Features.Auth
             _configuration = configuration;
         }
 
-        public async Task<Common.Response> ForguetPasswordRequest(string email)
+        public async Task<Response> ForguetPasswordRequest(string email)
         {
             var user = await _userManager.FindByEmailAsync(email);
 
             if (user == null)
             {
-                return new Common.Response
+                return new Response
                 {
                     Message = "Usuario no encontrado",
                 };
             }
-            string token;
-            Common.Response response;
-            token = await _userManager.GeneratePasswordResetTokenAsync(user);
-            response = await SendRecoveryMail(user, token);
-                
+            string token = await _userManager.GeneratePasswordResetTokenAsync(user);
+            Response response = await SendRecoveryMail(user, token);
 
             if (string.IsNullOrEmpty(response.Message))
             {
-                return new Common.Response
+                return new Response
                 {
                     Data = "Exito"
                 };
             }
-            return new Common.Response
+            return new Response
             {
                 Message = response.Message
             };
         }
 
-        public async Task<Common.Response> ForgetPasswordConfirm(string email, string pass, string token)
+        public async Task<Response> ForgetPasswordConfirm(string email, string pass, string token)
         {
             var user = await _userManager.FindByEmailAsync(email);
 
             if (user == null)
             {
-                return new Common.Response()
+                return new Response()
                 {
                     Message = "Usuario o contrasena no validos"
                 };
             }
 
-            var tokenByte = System.Convert.FromBase64String(token);
-            var decodedToken = System.Text.Encoding.UTF8.GetString(tokenByte);
+            var tokenByte = Convert.FromBase64String(token);
+            var decodedToken = Encoding.UTF8.GetString(tokenByte);
             var result = await _userManager.ResetPasswordAsync(user, decodedToken, pass);
             if (result.Succeeded)
             {
-                return new Common.Response
+                return new Response
                 {
                     Data = "Se cambio de forma correcta"
                 };
             }
-            var error = new System.Text.StringBuilder();
+            var error = new StringBuilder();
             foreach (var item in result.Errors)
             {
                 error.Append(item.Description);
             }
-            return new Common.Response
+            return new Response
             {
                 Message = error.ToString()
             };
         }
 
-        private async Task<Common.Response> SendRecoveryMail(User user, string token)
+        private async Task<Response> SendRecoveryMail(User user, string token)
         {
 
             string encoded = Convert.ToBase64String(Encoding.UTF8.GetBytes(token));
@@ -132,7 +129,7 @@ namespace FacturacionApi.Features.Auth
             mail.Attachment = "";
             mail.ContainsAttachment = true;
             mail.AttachmentName = "";
-            Common.Response responseMail = new Common.Response();
+            Response responseMail = new Response();
             try
             {
                 responseMail = await _mailService.SendMail(mail,0);
@@ -148,13 +145,13 @@ namespace FacturacionApi.Features.Auth
             return responseMail;
         }
 
-        public async Task<Common.Response> Login(LoginDTO request)
+        public async Task<Response> Login(LoginDTO request)
         {
             var user = await _userManager.FindByEmailAsync(request.Email);
 
             if (user == null)
             {
-                return new Common.Response()
+                return new Response()
                 {
                     Message = "Usuario o contrasena no validos"
                 };
@@ -163,7 +160,7 @@ namespace FacturacionApi.Features.Auth
             var result = await _signInManager.CheckPasswordSignInAsync(user, request.Password, false);
             if (!result.Succeeded)
             {
-                return new Common.Response()
+                return new Response()
                 {
                     Message = "Usuario o contrasena no validos"
                 };
@@ -200,7 +197,7 @@ namespace FacturacionApi.Features.Auth
             await _logger.CreateLogerTransaccion(loggerDTO);
             userResponse.wareHouseList = await _enterpriseService.GetWareHouseByEnterprise(userResponse.Token);
             userResponse.exceptionUserPermisionsList = await _configuration.GetUserPermisionsExceptions(user.Id,userDetail.WareHouseId);
-            return new Common.Response
+            return new Response
             {
                 Data = userResponse
             };
@@ -232,18 +229,18 @@ namespace FacturacionApi.Features.Auth
         {
 
             var spec = new GetUserPermisionDetailByEmail(email);
-            var UserPermisionDetail = await _unitOfWork.Repository<UserPermisionDetail>().GetByIdWithSpec(spec);
+            var userPermisionDetail = await _unitOfWork.Repository<UserPermisionDetail>().GetByIdWithSpec(spec);
 
-            if (UserPermisionDetail == null)
+            if (userPermisionDetail == null)
             {
                 return new UserPermisionDetail();
             }
 
-            return UserPermisionDetail;
+            return userPermisionDetail;
 
         }
 
-        public async Task<Common.Response> Register(RegisterDTO register, bool registedByMySelf, int defaultEnterprise, int defaultWarehose)
+        public async Task<Response> Register(RegisterDTO register, bool registedByMySelf, int defaultEnterprise, int defaultWarehose)
         {
             var user = new User
             {
@@ -263,7 +260,7 @@ namespace FacturacionApi.Features.Auth
                 {
                     error = error + "," + item.Description;
                 }
-                return new Common.Response
+                return new Response
                 {
                     Message = error
                 };
@@ -278,14 +275,14 @@ namespace FacturacionApi.Features.Auth
             else
             {
                 List<UserRoles> rolesValidos = _comonService.GetAllRoles();
-                var FindUser = rolesValidos.Find(x => x.RoleName == register.role);
-                if (FindUser == null)
+                var findRole = rolesValidos.Find(x => x.RoleName == register.role);
+                if (findRole == null)
                 {
-                    RoleAssigned = "Vendedor";
+                    RoleAssigned = Roles.Vendedor;
                 }
                 else
                 {
-                    RoleAssigned = FindUser.RoleName;
+                    RoleAssigned = findRole.RoleName;
                 }
                 await _userManager.AddToRoleAsync(user, RoleAssigned);
             }
@@ -318,7 +315,7 @@ namespace FacturacionApi.Features.Auth
             var loggerDTO = new LoggerDTO(massageLog, 156, user.Name, "AuthService", "Login", 0);
             await _logger.CreateLogerTransaccion(loggerDTO);
 
-            return new Common.Response
+            return new Response
             {
                 Data = userResponse
             };

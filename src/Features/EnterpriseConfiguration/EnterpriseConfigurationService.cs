@@ -202,7 +202,7 @@ namespace FacturacionApi.Features.EnterpriseConfiguration
                     Message = "No se encontro el tipo de pago especificado"
                 };
             }
-            if(payType.Name == Features.Common.PayMethod.Credit)
+            if(payType.Name == PayMethod.Credit)
             {
                 return new Response()
                 {

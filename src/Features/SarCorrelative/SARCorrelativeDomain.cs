@@ -53,24 +53,21 @@ namespace FacturacionApi.Features.SarCorrelative
             var splitTextCorrelative = completeCorrelative.Split("-");
             if (splitTextCorrelative.Length == 0)
                 return string.Empty;
-            int position = 0;
-            return splitTextCorrelative[position];
+            return splitTextCorrelative[0];
         }
         public string GetEmisionPoint(string completeCorrelative)
         {
             var splitTextCorrelative = completeCorrelative.Split("-");
             if (splitTextCorrelative.Length < 2)
                 return string.Empty;
-            int position = 1;
-            return splitTextCorrelative[position];
+            return splitTextCorrelative[1];
         }
         public string GetDocumentType(string completeCorrelative)
         {
             var splitTextCorrelative = completeCorrelative.Split("-");
-            if (splitTextCorrelative.Length < 3)
+            if (splitTextCorrelative.Length < Properties.DeaultCorrelativeLength)
                 return string.Empty;
-            int position = 2;
-            return splitTextCorrelative[position];
+            return splitTextCorrelative[2];
         }
 
         public Response VerifyUserToGetPointOfSale(UserPermisionDetail request)

@@ -25,8 +25,7 @@ namespace FacturacionApi.Features.SarCorrelative
         [HttpGet("GetCorrelative")]
         public async Task<ActionResult<Response>> GetCorrelative(string userId)
         {
-            Response result;
-            result = await _sarCorrelService.GetCorrelative(userId);
+            Response result = await _sarCorrelService.GetCorrelative(userId);
             return Ok(result);
         }
 

@@ -68,10 +68,9 @@ namespace FacturacionApi.Features.SarCorrelative
                     Message = "No hay un punto de emision, debe configurar uno primero antes de crear un correlativo"
                 };
             }
-            var pointOfSale = new PointOfSale();
             // Only the first point of sale returned is used. The warehouse check below repeats the
             // filter the spec already applied.
-            pointOfSale = pointOfSaleCorrrelative.FirstOrDefault();
+            var pointOfSale = pointOfSaleCorrrelative.FirstOrDefault();
 
             if (pointOfSale != null && pointOfSale.WareHouseId == userPermisions.WareHouseId)
             {

@@ -125,19 +125,17 @@ namespace FacturacionApi.Features.Auth.TokenService
                 string email = string.Empty;
 
                 var userInfo = new UserPermisionDetail();
-                var stream = token;
                 var handler = new JwtSecurityTokenHandler();
                 var validationParameters = GetValidationParameters(_configuration["Token:Key"], _configuration["Token:Issuer"]);
-                handler.ValidateToken(stream, validationParameters, out SecurityToken validatedToken);
+                handler.ValidateToken(token, validationParameters, out SecurityToken validatedToken);
                 var jsonToken = (JwtSecurityToken)validatedToken;
-                var decodedValue = jsonToken.Claims;
-                var claims = decodedValue.ToList();
+                var claims = jsonToken.Claims.ToList();
 
 
 
                 // FirstOrDefault yields null for an absent claim, so .Value throws and the catch
                 // returns an empty detail.
-                email = claims.FirstOrDefault(x => x.Type == Common.Claims.Email).Value;
+                email = claims.FirstOrDefault(x => x.Type == Claims.Email).Value;
 
                 if (string.IsNullOrEmpty(email))
                 {
@@ -146,21 +144,19 @@ namespace FacturacionApi.Features.Auth.TokenService
 
 
 
-                userInfo.EnterpriseId = Convert.ToInt32(claims.Find(x => x.Type == Common.Claims.Enterprise).Value);
-                userInfo.WareHouseId = Convert.ToInt32(claims.Find(x => x.Type == Common.Claims.WareHouse).Value);
-                userInfo.PointOfSaleId = Convert.ToInt32(claims.Find(x => x.Type == Common.Claims.PointOfSale).Value);
-                userInfo.CorrelativeId = Convert.ToInt32(claims.Find(x => x.Type == Common.Claims.Correlative).Value);
+                userInfo.EnterpriseId = Convert.ToInt32(claims.Find(x => x.Type == Claims.Enterprise).Value);
+                userInfo.WareHouseId = Convert.ToInt32(claims.Find(x => x.Type == Claims.WareHouse).Value);
+                userInfo.PointOfSaleId = Convert.ToInt32(claims.Find(x => x.Type == Claims.PointOfSale).Value);
+                userInfo.CorrelativeId = Convert.ToInt32(claims.Find(x => x.Type == Claims.Correlative).Value);
                 userInfo.Email = email;
-                // "name" is the value of JwtRegisteredClaimNames.Name, the type CreateToken
-                // writes.
-                userInfo.Name = claims.Find(x => x.Type == "name").Value;
-                userInfo.UserId = claims.FirstOrDefault(x => x.Type == Common.Claims.UserId).Value;
-                var role = claims.Find(x => x.Type == Common.Claims.Role).Value;
+                userInfo.Name = claims.Find(x => x.Type == JwtRegisteredClaimNames.Name).Value;
+                userInfo.UserId = claims.FirstOrDefault(x => x.Type == Claims.UserId).Value;
+                var role = claims.Find(x => x.Type == Claims.Role).Value;
 
                 // An empty role claim falls back to Vendedor.
                 if(string.IsNullOrEmpty(role))
                 {
-                    userInfo.Role = FacturacionApi.Features.Common.Roles.Vendedor;
+                    userInfo.Role = Roles.Vendedor;
                 }
                 else
                 {

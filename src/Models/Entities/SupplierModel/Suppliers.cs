@@ -16,7 +16,7 @@ namespace FacturacionApi.Models.Entities.SupplierModel
             RTN = rtn;
             Address = address;
             CellPhone = cellPhone;
-            Description = $"Added on {System.DateTime.Now.ToString()}";
+            Description = $"Added on {DateTime.Now}";
             IsActive = true;
         }
 
@@ -41,7 +41,7 @@ namespace FacturacionApi.Models.Entities.SupplierModel
             EnterpriseId = enterpriseId;
             SuppliersId = supplierId;
             Name = "Supplier";
-            Description = $"Added on {System.DateTime.Now.ToString()}";
+            Description = $"Added on {DateTime.Now}";
             IsActive = true;
         }
 

@@ -17,7 +17,7 @@ namespace FacturacionApi.Models.Entities.Users
             Address = address;
             CellPhone = cellPhone;
             Email = email;
-            Description = $"Added on {System.DateTime.Now.ToString()}";
+            Description = $"Added on {DateTime.Now}";
             IsActive = true;
         }
 

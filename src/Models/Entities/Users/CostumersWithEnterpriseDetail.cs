@@ -17,7 +17,7 @@ namespace FacturacionApi.Models.Entities.Users
             EnterpriseId = enterpriseId;
             CostumersId = costumerId;
             Name = "Costumer";
-            Description = $"Added on {System.DateTime.Now.ToString()}";
+            Description = $"Added on {DateTime.Now}";
             IsActive = true;
         }
 
