@@ -12,12 +12,12 @@ namespace FacturacionApi.Features.Accounting
     /// </summary>
     public class AccountingService : IAccountingService
     {
-        private readonly IUnitOfWork _uniOftWork;
+        private readonly IUnitOfWork _unitOfWork;
         private readonly IComonService _comonService;
 
-        public AccountingService(IUnitOfWork uniOftWork,IComonService comonService)
+        public AccountingService(IUnitOfWork unitOfWork,IComonService comonService)
         {
-            _uniOftWork = uniOftWork;
+            _unitOfWork = unitOfWork;
             _comonService = comonService;
         }
 
@@ -29,7 +29,7 @@ namespace FacturacionApi.Features.Accounting
         {
             var account = new GetAccountingByCode(Account);
 
-            var result = await _uniOftWork.Repository<AccountCatalog>().GetByIdWithSpec(account);
+            var result = await _unitOfWork.Repository<AccountCatalog>().GetByIdWithSpec(account);
 
             if (result == null)
             {
@@ -39,9 +39,9 @@ namespace FacturacionApi.Features.Accounting
             // The entry stores the catalog row's Id, not the code passed in.
             var transaccion = new AccountTransaccion(result.Id, WareHouse, type, total, Message);
 
-            _uniOftWork.Repository<AccountTransaccion>().AddEntity(transaccion);
+            _unitOfWork.Repository<AccountTransaccion>().AddEntity(transaccion);
 
-            var save = await _uniOftWork.Complete();
+            var save = await _unitOfWork.Complete();
 
             // Only a positive result from Complete counts as saved.
             if (save > 0)

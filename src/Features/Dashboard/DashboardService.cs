@@ -68,13 +68,12 @@ namespace FacturacionApi.Features.Dashboard
             }
 
             var result = new DashboardResponseDTO();
-            result.estimatedProfit = totalPay - (totalTax + totalCostPrice);
             result.totalTax = totalTax;
             result.totalPay = totalPay;
             result.invoicesCount = Invoices.Count();
             result.recentProducts = totalRecentProduct.OrderByDescending(x => x.UpdateTime).ToList();
 
-            result.estimatedProfit = UserPermision.Role == Common.Roles.Vendedor ? 0 : (totalPay - (totalTax + totalCostPrice));
+            result.estimatedProfit = UserPermision.Role == Roles.Vendedor ? 0 : (totalPay - (totalTax + totalCostPrice));
 
             return new Response { Data= result};
 

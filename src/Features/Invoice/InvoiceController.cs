@@ -62,8 +62,7 @@ namespace FacturacionApi.Features.Invoice
         [HttpPost("GetTax")]
         public async Task<Response> GetTax(InvoiceReportRequest request)
         {
-            Response result;
-            result = await _invoicesServices.GetTaxReport(request);
+            Response result = await _invoicesServices.GetTaxReport(request);
             return result;
         }
 

@@ -276,7 +276,7 @@ namespace FacturacionApi.Features.Invoice
                 return new Response { Message = "Debe agregar una descripcion a la actualizacion" };
             }
 
-            if(invoice.InvoiceTermOfPay != Common.PayMethod.Credit)
+            if(invoice.InvoiceTermOfPay != PayMethod.Credit)
             {
                 return new Response { Message = "Solo puede actualizar saldos en facturas al credito" };
             }

@@ -9,9 +9,9 @@ namespace FacturacionApi.Features.Invoices
         {
             ProductoNombre = line.ProductName;
             Cantidad = line.Quantity;
-            Precio = line.Price + Math.Round(line.Discount/((decimal)line.Quantity), 2);
+            Precio = line.Price + Math.Round(line.Discount/line.Quantity, 2);
             NombreImpuesto = tax.Name;
-            SubTotal = decimal.Round(((decimal)line.Quantity) * line.Price, 2);
+            SubTotal = decimal.Round(line.Quantity * line.Price, 2);
             TotalImpuesto = decimal.Round(SubTotal - (SubTotal / tax.Rate), 2);
             Total = SubTotal;
             SubTotal = Total - TotalImpuesto;

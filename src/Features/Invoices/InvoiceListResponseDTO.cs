@@ -77,25 +77,19 @@ namespace FacturacionApi.Features.Invoices
         }
         public decimal getPayPercentaje(PayDescription pay, decimal total)
         {
-            decimal result = 0m;
             var efectivo = pay.PayCash + pay.PayOther;
             if (total == 0m)
-                return result;
-            result = (efectivo/total)*100m;
-            return Math.Round(result, 2);
+                return 0m;
+            return Math.Round((efectivo/total)*100m, 2);
         }
 
         public decimal getTotal(List<InvoiceLine> lines)
         {
-            decimal result = 0m;
-            result = lines.Sum(x => (((decimal)x.Quantity)*x.Price));
-            return result;
+            return lines.Sum(x => x.Quantity * x.Price);
         }
         public decimal getTotalTax(List<InvoiceLine> lines)
         {
-            decimal result = 0m;
-            result = lines.Sum(x => x.TaxTotal);
-            return result;
+            return lines.Sum(x => x.TaxTotal);
         }
 
         public string sarNumber { get; set; }

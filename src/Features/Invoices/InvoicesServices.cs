@@ -27,6 +27,7 @@ using FacturacionApi.Features.Invoices.DTOS;
 using FacturacionApi.Models.Entities;
 using FacturacionApi.Models.Entities.Specifications.Users;
 using System.Text;
+using Newtonsoft.Json;
 
 namespace FacturacionApi.Features.Invoices;
 
@@ -143,10 +144,6 @@ public class InvoicesServices : IInvoicesServices
         // * Lista de lineas de factura
         List<InvoiceLine> invoiceLines = new List<InvoiceLine>();
 
-        // * Lista con los impuestos
-
-        TaxTypes IsvType = new TaxTypes();
-
         // * Lista de productos a retornar
         List<ProductRequestDTO> ProductBackList = new List<ProductRequestDTO>();
 
@@ -180,8 +177,6 @@ public class InvoicesServices : IInvoicesServices
             if (item.discount > 0)
             {
                 // * Obtenemos los descuentos por producto
-                var GetDiscountByProductIdSpec = new GetDiscountByProductId(user.WareHouseId, product.Id);
-
                 Discount actualDiscount = await GetActualDiscount(item.id,
                 user.WareHouseId, GlobalDiscounts.ToList(), item.discount, item.quantity);
 
@@ -212,7 +207,6 @@ public class InvoicesServices : IInvoicesServices
             }
 
             TaxTypes taxType = await _unitOfWork.Repository<TaxTypes>().GetByIdAsync(product.TaxTypesId);
-            IsvType = taxType;
 
             // * Creamos la linea de la factura
             InvoiceLine line = new InvoiceLine(
@@ -221,7 +215,7 @@ public class InvoicesServices : IInvoicesServices
              quantity: item.quantity,
              price: productPriceWithDiscount,
              taxType: product.TaxTypesId,
-             taxRate: IsvType.Rate,
+             taxRate: taxType.Rate,
              costPrice: product.PurcharsePrice,
              discount: totalDiscount);
 
@@ -382,7 +376,7 @@ public class InvoicesServices : IInvoicesServices
 
 
     //  * Obtenemos el nombre de la factura
-    public string GenerateInvoiceName(Models.Entities.Invoices.InvoiceCorrelative invoiceCorrelative, string sarName)
+    public string GenerateInvoiceName(InvoiceCorrelative invoiceCorrelative, string sarName)
     {
 
         // * Generamos el nombre
@@ -393,7 +387,7 @@ public class InvoicesServices : IInvoicesServices
 
     }
 
-    public string GenerateJsonInformation(InvoiceResponseDTO response, Models.Entities.Location.WareHouse wareHouse, bool IsReprint, bool isAInvoice, bool isAEtiqueta, BarcodeWriterOwn barcode)
+    public string GenerateJsonInformation(InvoiceResponseDTO response, WareHouse wareHouse, bool IsReprint, bool isAInvoice, bool isAEtiqueta, BarcodeWriterOwn barcode)
     {
         if (wareHouse.HasAutomaticPrint & isAInvoice)
         {
@@ -438,9 +432,9 @@ public class InvoicesServices : IInvoicesServices
             };
 
 
-            string responseToEncoded = Newtonsoft.Json.JsonConvert.SerializeObject(invoiceResponse)
-             + "|" + Newtonsoft.Json.JsonConvert.SerializeObject(response.LineasFactura) + "|"
-             + Newtonsoft.Json.JsonConvert.SerializeObject(configuration) + "|" + Newtonsoft.Json.JsonConvert.SerializeObject(etiquecta);
+            string responseToEncoded = JsonConvert.SerializeObject(invoiceResponse)
+             + "|" + JsonConvert.SerializeObject(response.LineasFactura) + "|"
+             + JsonConvert.SerializeObject(configuration) + "|" + JsonConvert.SerializeObject(etiquecta);
 
             return GetCodifiedInvoice(responseToEncoded);
         }
@@ -456,9 +450,9 @@ public class InvoicesServices : IInvoicesServices
                 isAEtiqueta = true,
             };
 
-            string responseToEncoded = Newtonsoft.Json.JsonConvert.SerializeObject(invoiceResponse)
-             + "|" + Newtonsoft.Json.JsonConvert.SerializeObject(response.LineasFactura) + "|"
-             + Newtonsoft.Json.JsonConvert.SerializeObject(configuration) + "|" + Newtonsoft.Json.JsonConvert.SerializeObject(etiquecta);
+            string responseToEncoded = JsonConvert.SerializeObject(invoiceResponse)
+             + "|" + JsonConvert.SerializeObject(response.LineasFactura) + "|"
+             + JsonConvert.SerializeObject(configuration) + "|" + JsonConvert.SerializeObject(etiquecta);
 
             return GetCodifiedInvoice(responseToEncoded);
         }
@@ -582,8 +576,6 @@ public class InvoicesServices : IInvoicesServices
             mailDTO.ContainsAttachment = true;
             mailDTO.AttachmentName = "FacNum: " + response.FacturaNumero;
 
-            string qrMessage = string.Empty;
-
             Response responseMail = new Response();
 
             try
@@ -610,7 +602,7 @@ public class InvoicesServices : IInvoicesServices
             return new Response { Data = response, Message = GenerateJsonInformation(response, wareHouse, IsReprint, true, false, new BarcodeWriterOwn()) };
     }
 
-    private string GenerateHtmlInvoice(InvoiceResponseDTO factura, Models.Entities.Location.WareHouse warehouse)
+    private string GenerateHtmlInvoice(InvoiceResponseDTO factura, WareHouse warehouse)
     {
         string LogoString = "";
 
@@ -1330,7 +1322,7 @@ public class InvoicesServices : IInvoicesServices
     {
         List<InvoiceListResponseDTO> list = new List<InvoiceListResponseDTO>();
 
-        IEnumerable<Invoice> invoiceLIst;
+        IEnumerable<Invoice> invoiceList;
 
         if (!isDetailReport)
         {
@@ -1339,10 +1331,8 @@ public class InvoicesServices : IInvoicesServices
                 initial: initial,
                 final: final);
 
-            IReadOnlyList<Invoice> invoicesResult = await _unitOfWork.Repository<Invoice>()
+            invoiceList = await _unitOfWork.Repository<Invoice>()
             .GetAllWithSpec(InvoicesByWarehouse);
-
-            invoiceLIst = invoicesResult;
         }
         else
         {
@@ -1352,14 +1342,12 @@ public class InvoicesServices : IInvoicesServices
             final: final,
             userId: userId);
 
-            IReadOnlyList<Invoice> invoicesResult = await _unitOfWork.Repository<Invoice>()
+            invoiceList = await _unitOfWork.Repository<Invoice>()
             .GetAllWithSpec(InvoiceByWarehouseAndUser);
-
-            invoiceLIst = invoicesResult;
         }
 
 
-        if (!invoiceLIst.Any())
+        if (!invoiceList.Any())
             return list;
 
         // * obtenemos el pay type por empresa
@@ -1367,7 +1355,7 @@ public class InvoicesServices : IInvoicesServices
 
         // * Sacamos la lista de las facturas y recorremos cada una
         string CreatedBy = userOwner.Name;
-        foreach (Invoice item in invoiceLIst.ToList())
+        foreach (Invoice item in invoiceList.ToList())
         {
             // * Obtenemos el detalle de la factura
             GetPayTypeByInvoice payDetailSpec = new GetPayTypeByInvoice(item.Id);
@@ -1394,9 +1382,7 @@ public class InvoicesServices : IInvoicesServices
         if (response == false)
             return new UserPermisionDetail();
 
-        var user = _tokenService.GetTokenInfo(userId);
-
-        return user;
+        return _tokenService.GetTokenInfo(userId);
     }
 
     private string GetPayMethod(List<invoicePayDetailDTO> pay, List<PayTypeEnterprise> payEnterprise)

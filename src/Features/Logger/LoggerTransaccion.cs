@@ -46,7 +46,7 @@ namespace FacturacionApi.Features.Logger
 
 
             var activityList = new List<Models.Entities.Logger.Logger>();
-            DateTime Final = request.finalDate.Date.Date.AddHours(23).AddMinutes(59).AddSeconds(59);
+            DateTime Final = request.finalDate.Date.AddHours(23).AddMinutes(59).AddSeconds(59);
             foreach (var user in userList)
             {
                 if (!String.IsNullOrEmpty(user.Name))
@@ -85,7 +85,7 @@ namespace FacturacionApi.Features.Logger
         {
 
             List<Models.Entities.Users.UserPermisionDetail> UserList = new List<Models.Entities.Users.UserPermisionDetail>();
-            if (userFilter == Features.Common.Properties.DefaultFilter)
+            if (userFilter == Properties.DefaultFilter)
             {
                 var getPermisions = new GetUserPermisionsByWareHouse(warehouseId);
                 var userPermision = await _unitOfWork.Repository<Models.Entities.Users.UserPermisionDetail>().GetAllWithSpec(getPermisions);

@@ -19,7 +19,7 @@ public class MailService: IMailService
 
     private readonly IConfigurationService _configurationService;
 
-    private SmtpSettings smtpSettings = new SmtpSettings();
+    private SmtpSettings smtpSettings;
 
     public MailService(IConfiguration configuration, IConfigurationService configurationService)
     {

@@ -18,7 +18,7 @@ namespace FacturacionApi.Models.Entities.Invoices
         /// </summary>
         public DiscountDetail(Discount discount, Models.Entities.Products product, ProductRequestDTO item) { 
             // Example: price 50, quantity 3, discount 10 gives 50*3*10/100 = 15.
-            decimal total = (decimal)((product.Price * item.quantity * discount.DiscountAssigned)/100);
+            decimal total = (product.Price * item.quantity * discount.DiscountAssigned)/100;
             Name = discount.Name;
             Description = $"Por la compra de {item.quantity} unidades de {product.Name}";
             DiscountId = discount.Id;
