@@ -107,7 +107,7 @@ namespace FacturacionApi.Features.Inventories
                 }
                 else if (item.Name == InventoryTransaccions.Buy || item.Name == InventoryTransaccions.InvoiceRevert)
                 {
-                    price = Math.Round((item.Price * item.Credit + lastBalance.costoUnitario * lastBalance.balanceCantidad) / (decimal)(item.Credit + lastBalance.balanceCantidad),2);
+                    price = Math.Round((item.Price * item.Credit + lastBalance.costoUnitario * lastBalance.balanceCantidad) / (item.Credit + lastBalance.balanceCantidad),2);
                     var kardex = new ProductKardex
                     {
                         id = count,

@@ -175,9 +175,7 @@ namespace FacturacionApi.Features.Product
 
             if(request.generateCode == true)
             {
-                string codeGenerate = await GenerateCode(wareHouse.EnterpriseId);
-
-                code = codeGenerate;
+                code = await GenerateCode(wareHouse.EnterpriseId);
             }
 
             #endregion
@@ -188,7 +186,7 @@ namespace FacturacionApi.Features.Product
 
             _unitOfWork.Repository<Products>().AddEntity(product);
 
-            int result1 = await _unitOfWork.Complete();
+            int resultSave = await _unitOfWork.Complete();
 
             #endregion
 
@@ -209,7 +207,7 @@ namespace FacturacionApi.Features.Product
             }
             
             #endregion
-            if (result1 <= 0)
+            if (resultSave <= 0)
             {
                 return new Response
                 {
@@ -236,8 +234,7 @@ namespace FacturacionApi.Features.Product
             var codigosNumericos = products
                 .Select(producto =>
                 {
-                    int codigoNumerico;
-                    return int.TryParse(producto.Code, out codigoNumerico) ? codigoNumerico : -1;
+                    return int.TryParse(producto.Code, out int codigoNumerico) ? codigoNumerico : -1;
                 })
                 .Where(codigo => codigo != -1)
                 .ToList();
@@ -371,9 +368,9 @@ namespace FacturacionApi.Features.Product
 
             _unitOfWork.Repository<Products>().UpdateEntity(product);
 
-            int result1 = await _unitOfWork.Complete();
+            int resultSave = await _unitOfWork.Complete();
 
-            if (result1 <= 0)
+            if (resultSave <= 0)
             {
                 return new Response
                 {
@@ -425,9 +422,9 @@ namespace FacturacionApi.Features.Product
 
             }
 
-            int result1 = await _unitOfWork.Complete();
+            int resultSave = await _unitOfWork.Complete();
 
-            if (result1 <= 0)
+            if (resultSave <= 0)
             {
                 return new Response
                 {
@@ -480,11 +477,11 @@ namespace FacturacionApi.Features.Product
 
             IReadOnlyList<ProductsCategory> result = await _unitOfWork.Repository<ProductsCategory>().GetAllWithSpec(categories);
 
-            List<DropDownData> result1 = new List<DropDownData>();
+            List<DropDownData> categoryValues = new List<DropDownData>();
 
             foreach (var product in result)
             {
-                result1.Add(new DropDownData
+                categoryValues.Add(new DropDownData
                 {
                     value = product.Id.ToString(),
                     viewValue = $"{product.Name}"
@@ -494,7 +491,7 @@ namespace FacturacionApi.Features.Product
 
             return new Response
             {
-                Data = result1
+                Data = categoryValues
             };
 
         }
@@ -610,9 +607,7 @@ namespace FacturacionApi.Features.Product
                 return new UserPermisionDetail();
             }
 
-            UserPermisionDetail userPermisions = _tokenService.GetTokenInfo(userId);
-
-            return userPermisions;
+            return _tokenService.GetTokenInfo(userId);
         }
         #endregion
 
@@ -672,8 +667,6 @@ namespace FacturacionApi.Features.Product
 
                 foreach (var product in products)
                 {
-                    DiscountForProduct = 0;
-
                     if (discounts.Any())
                     {
 
@@ -820,9 +813,9 @@ namespace FacturacionApi.Features.Product
 
             _unitOfWork.Repository<Products>().UpdateEntity(product);
 
-            int result1 = await _unitOfWork.Complete();
+            int resultSave = await _unitOfWork.Complete();
 
-            if (result1 <= 0)
+            if (resultSave <= 0)
             {
                 return new Response
                 {
@@ -847,9 +840,9 @@ namespace FacturacionApi.Features.Product
         {
 
             UserPermisionDetail userPermisions = _comomService.GetUserPermisionDetail(request.userId);
-            WareHouse getInventory = await _unitOfWork.Repository<WareHouse>().GetByIdAsync(userPermisions.WareHouseId);
+            WareHouse wareHouse = await _unitOfWork.Repository<WareHouse>().GetByIdAsync(userPermisions.WareHouseId);
 
-            if (getInventory.HasInventoryActive==false)
+            if (wareHouse.HasInventoryActive==false)
             {
                 return new Response
                 {
@@ -903,21 +896,15 @@ namespace FacturacionApi.Features.Product
             {
 
 
-                Response result1 = await CreateBuyTransaccion(request, product);
-
-                return result1;
+                return await CreateBuyTransaccion(request, product);
             }
             else if (request.transaccionType == InventoryTransaccions.AdjustmentAdd)
             {
-                Response result1 = await CreateAdjustmentAddTransaccion(request, product);
-
-                return result1;
+                return await CreateAdjustmentAddTransaccion(request, product);
             }
             else if (request.transaccionType == InventoryTransaccions.AdjustmentReduce)
             {
-                Response result1 = await CreateAdjustmentReduceTransaccion(request, product);
-
-                return result1;
+                return await CreateAdjustmentReduceTransaccion(request, product);
             }
 
             return new Response
@@ -1060,10 +1047,10 @@ namespace FacturacionApi.Features.Product
                 instruction = "El texto en comillas tiene Producto,Cantidad,Precio devuelvelo en una estructura json"
             };
 
-            using var request_ = new HttpRequestMessage(HttpMethod.Post, _configuration["OpenAI:EditsUrl"]);
-            request_.Content = new StringContent(JsonConvert.SerializeObject(requestData), System.Text.Encoding.UTF8, "application/json");
+            using var request = new HttpRequestMessage(HttpMethod.Post, _configuration["OpenAI:EditsUrl"]);
+            request.Content = new StringContent(JsonConvert.SerializeObject(requestData), System.Text.Encoding.UTF8, "application/json");
 
-            using HttpResponseMessage response = await client.SendAsync(request_);
+            using HttpResponseMessage response = await client.SendAsync(request);
             var message = await response.Content.ReadAsStringAsync();
 
 

@@ -24,7 +24,7 @@ namespace FacturacionApi.Models.Entities.Location
             RTN = rTN;
             Name = name;
             // Uses DateTime.Now directly rather than ClockFactory.
-            Description = $"Added on {System.DateTime.Now.ToString()}";
+            Description = $"Added on {DateTime.Now}";
             HaveAccountingActive = true;
             IsActive = true;
         }

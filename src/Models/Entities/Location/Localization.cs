@@ -18,7 +18,7 @@ namespace FacturacionApi.Models.Entities.Location
             WareHouseId = wareHouseId;
             Name = "Default";
             // Local-time timestamp kept only as text.
-            Description = $"Added on {System.DateTime.Now.ToString()}";
+            Description = $"Added on {DateTime.Now}";
             IsActive = true;
         }
         public string Address { get; set; }
