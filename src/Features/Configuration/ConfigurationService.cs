@@ -14,29 +14,29 @@ namespace FacturacionApi.Features.Configuration
     public class ConfigurationService : IConfigurationService
     {
         private readonly IUnitOfWork _unitOfWork;
-        public ConfigurationService(IUnitOfWork uniOfWork)
+        public ConfigurationService(IUnitOfWork unitOfWork)
         {
-            _unitOfWork = uniOfWork;
+            _unitOfWork = unitOfWork;
         }
         public async Task<List<ConfigurationDetailDTO>> GetConfigurationAsync(string configurationName,int WareHouseId)
         {
             var spec = new GetConfigurationByName(configurationName);
-            var Configuration = await _unitOfWork.Repository<Models.Entities.Common.Configuration>().GetByIdWithSpec(spec);
+            var configuration = await _unitOfWork.Repository<Models.Entities.Common.Configuration>().GetByIdWithSpec(spec);
 
-            var specConfigurationDetail = new GetConfigurationDetailByConfigurationAndName(Configuration.Id);
+            var specConfigurationDetail = new GetConfigurationDetailByConfigurationAndName(configuration.Id);
 
-            var ConfigurationsDetail = await _unitOfWork.Repository<Models.Entities.Common.ConfigurationDetail>().GetAllWithSpec(specConfigurationDetail);
+            var configurationDetails = await _unitOfWork.Repository<Models.Entities.Common.ConfigurationDetail>().GetAllWithSpec(specConfigurationDetail);
 
-            var ConfigurationsDetails = new List<ConfigurationDetailDTO>();
+            var detailValues = new List<ConfigurationDetailDTO>();
 
-            foreach (var detail in ConfigurationsDetail)
+            foreach (var detail in configurationDetails)
             {
                 var spect = new GetConfigurationWareHouseDetail(WareHouseId, detail.Id);
                 var configurationWareHouse = await _unitOfWork.Repository<Models.Entities.Common.ConfigurationDetailWarehouse>().GetByIdWithSpec(spect);
 
                 if (configurationWareHouse != null)
                 {
-                    ConfigurationsDetails.Add(new ConfigurationDetailDTO
+                    detailValues.Add(new ConfigurationDetailDTO
                     {
                         Name = detail.Name,
                         Value = configurationWareHouse.Value
@@ -45,7 +45,7 @@ namespace FacturacionApi.Features.Configuration
             }
 
 
-            return ConfigurationsDetails;
+            return detailValues;
         }
 
 
@@ -62,10 +62,7 @@ namespace FacturacionApi.Features.Configuration
                 ExceptionNames.Add(user.Name);
             }
 
-            var ExceptionNamesJoin = string.Join(", ", ExceptionNames);
-
-
-            return ExceptionNamesJoin;
+            return string.Join(", ", ExceptionNames);
         }
     }
 
