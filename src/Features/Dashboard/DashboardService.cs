@@ -22,9 +22,9 @@ namespace FacturacionApi.Features.Dashboard
         }
         public async Task<Response> GetDashboard(string userId)
         {
-            var UserPermision = GetUserPermisionDetail(userId);
+            var userPermision = GetUserPermisionDetail(userId);
 
-            var resultDomain = _dashboardDomain.isUserValid(UserPermision);
+            var resultDomain = _dashboardDomain.isUserValid(userPermision);
 
             if (!string.IsNullOrEmpty(resultDomain.Message))
             {
@@ -32,7 +32,7 @@ namespace FacturacionApi.Features.Dashboard
             }
 
             
-            var enterprise = await _unitOfWork.Repository<Models.Entities.Location.Enterprise>().GetByIdAsync(UserPermision.EnterpriseId);
+            var enterprise = await _unitOfWork.Repository<Models.Entities.Location.Enterprise>().GetByIdAsync(userPermision.EnterpriseId);
 
             if(enterprise == null)
             {
@@ -44,11 +44,11 @@ namespace FacturacionApi.Features.Dashboard
             var now = DateTime.Now;
             var initDateFilter = new DateTime(now.Year, now.Month, 1);
 
-            var spec = new GetInvoicesForDashboard(UserPermision.WareHouseId, initDateFilter);
+            var spec = new GetInvoicesForDashboard(userPermision.WareHouseId, initDateFilter);
 
-            var Invoices = await _unitOfWork.Repository<Models.Entities.Invoices.Invoice>().GetAllWithSpec(spec);
+            var invoices = await _unitOfWork.Repository<Models.Entities.Invoices.Invoice>().GetAllWithSpec(spec);
 
-            if (!Invoices.Any())
+            if (!invoices.Any())
             {
                 return new Response { Message = "No hay facturas creadas" };
             }
@@ -56,7 +56,7 @@ namespace FacturacionApi.Features.Dashboard
 
             decimal totalPay = 0, totalTax = 0,totalCostPrice = 0 ;
             var totalRecentProduct = new List<recentProducts>();
-            foreach(var invoice in Invoices)
+            foreach(var invoice in invoices)
             {
                 foreach(var Line in invoice.InvoiceLines)
                 {
@@ -70,10 +70,10 @@ namespace FacturacionApi.Features.Dashboard
             var result = new DashboardResponseDTO();
             result.totalTax = totalTax;
             result.totalPay = totalPay;
-            result.invoicesCount = Invoices.Count();
+            result.invoicesCount = invoices.Count();
             result.recentProducts = totalRecentProduct.OrderByDescending(x => x.UpdateTime).ToList();
 
-            result.estimatedProfit = UserPermision.Role == Roles.Vendedor ? 0 : (totalPay - (totalTax + totalCostPrice));
+            result.estimatedProfit = userPermision.Role == Roles.Vendedor ? 0 : (totalPay - (totalTax + totalCostPrice));
 
             return new Response { Data= result};
 
