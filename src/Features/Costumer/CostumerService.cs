@@ -190,9 +190,9 @@ namespace FacturacionApi.Features.Costumer
 
         public async Task<Response> GetCostumers()
         {
-            var Costumers = await _unitOfWork.Repository<Models.Entities.Users.Costumers>().GetAllAsync();
+            var costumers = await _unitOfWork.Repository<Models.Entities.Users.Costumers>().GetAllAsync();
 
-            return new Response { Data = Costumers };
+            return new Response { Data = costumers };
         }
 
         public async Task<Response> GetCostumersByEnterpriseSpec(string userId)
