@@ -305,13 +305,10 @@ namespace FacturacionApi.Features.Product
             };
         }
 
-        private async Task<bool> ProductBelongsToEnterprise(int productId, int enterpriseId)
+        // The same rule as the ProductsByEnterprise spec: active and of that enterprise.
+        private static bool ProductBelongsToEnterprise(Products product, int enterpriseId)
         {
-            ProductsByEnterprise productsByEnterprise = new ProductsByEnterprise(enterpriseId);
-
-            IReadOnlyList<Products> products = await _unitOfWork.Repository<Products>().GetAllWithSpec(productsByEnterprise);
-
-            return products != null && products.Any(x => x.Id == productId);
+            return product.IsActive && product.EnterpriseId == enterpriseId;
         }
 
         private async Task<int> GetDefaultLocalization(int WareHouse)
@@ -772,7 +769,7 @@ namespace FacturacionApi.Features.Product
 
             Products product = await _unitOfWork.Repository<Products>().GetByIdAsync(request.Id);
 
-            if (product != null && !await ProductBelongsToEnterprise(product.Id, userPermisions.EnterpriseId))
+            if (product != null && !ProductBelongsToEnterprise(product, userPermisions.EnterpriseId))
             {
                 product = null;
             }
@@ -873,7 +870,7 @@ namespace FacturacionApi.Features.Product
 
             Products product = await _unitOfWork.Repository<Products>().GetByIdAsync(request.productId);
 
-            if (product != null && !await ProductBelongsToEnterprise(product.Id, userPermisions.EnterpriseId))
+            if (product != null && !ProductBelongsToEnterprise(product, userPermisions.EnterpriseId))
             {
                 product = null;
             }
@@ -1275,7 +1272,7 @@ namespace FacturacionApi.Features.Product
 
             Products product = await _unitOfWork.Repository<Products>().GetByIdAsync(request.Id);
 
-            if (product != null && !await ProductBelongsToEnterprise(product.Id, userPermisions.EnterpriseId))
+            if (product != null && !ProductBelongsToEnterprise(product, userPermisions.EnterpriseId))
             {
                 product = null;
             }
@@ -1314,7 +1311,7 @@ namespace FacturacionApi.Features.Product
         {
             Products product = await _unitOfWork.Repository<Products>().GetByIdAsync(id);
 
-            if (product != null && !await ProductBelongsToEnterprise(product.Id, GetUserPermisionDetail(userId).EnterpriseId))
+            if (product != null && !ProductBelongsToEnterprise(product, GetUserPermisionDetail(userId).EnterpriseId))
             {
                 product = null;
             }
